@@ -176,6 +176,7 @@ public class Collectable : MonoBehaviour {
                 1.5f,
                 1.5f,
                 1,
+                0.5f,
                 0.5f
     };
 
@@ -514,8 +515,6 @@ public class Collectable : MonoBehaviour {
             this.GetComponent<SpriteRenderer>().sprite = CollectableAvailableFrames[pCollectableType];
             itemType = pCollectableType; // Explicitly call set image internally to set type ... just in case outside code changes it directly <- better handle when to change type and when not
             Transform trans = GetComponent<Transform>();
-            // COLLECTABLE_SCALE has one entry fewer than the type range up to 40, so a type at the
-            // end of the range can index past it even when a sprite exists for it.
             float newScale = COLLECTABLE_SCALE[itemType];
             trans.localScale = new Vector3(newScale, newScale, 1.0f);
         }
@@ -542,13 +541,13 @@ public class Collectable : MonoBehaviour {
             int points = COLLECTABLE_SCORE[itemType];
             FlyingScoreController.Instance.addScore(points, pointX, pointY, SCORE_TIME_TOTAL, 0.5f);
 
-            // Frames 0-3 are compared against GetCurrentWheelType, while springs and shocks use
+            // Frames 0-3 are compared against GetCurrentFrameType, as springs and shocks use
             // their own getters. Sound 10 plays when the bike's current value is higher than the
             // picked level, otherwise sound 30.
             if (itemType >= 0 && itemType <= 3)
             {
                 int pickedItemType = itemType;
-                int curBikeVal = BikeMaster.Instance.GetCurrentWheelType();
+                int curBikeVal = BikeMaster.Instance.GetCurrentFrameType();
                 int sndIdx = 30;
                 if (curBikeVal > pickedItemType)
                 {
@@ -677,7 +676,7 @@ public class Collectable : MonoBehaviour {
                     float newPitch = UnityEngine.Random.Range(0.8f, 1.2f);
                     PersistentLocalScript.Instance.PlayOneShotSound(7, newPitch);
                 }
-                FlyingScoreController.Instance.addScore(16, pointX, pointY, SCORE_TIME_TOTAL, 0.5f);
+                FlyingScoreController.Instance.addScore(itemType == (int)ITEM_TYPE.COLLECT_CHERRY ? 17 : 16, pointX, pointY, SCORE_TIME_TOTAL, 0.5f);
                 if (itemType == (int)ITEM_TYPE.COLLECT_APPLE)
                 {
                     fruitIndex = 0;

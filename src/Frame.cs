@@ -334,23 +334,23 @@ public class Frame : MonoBehaviour
 					soundDurationAdjust *= 1 / soundSpeedAdjust;
 					float soundIncreaseFrequencyAdjust = 0.2f;
 					int frType = PersistentLocalScript.Instance.GetBikeFrameType();
-					int soundNumber = BikeMaster.SoundBanks.eSound_Exhaust_Frame_1;
+					int soundNumber = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ENGINE_2;
 					if (frType == 0)
 					{
-						soundNumber = BikeMaster.SoundBanks.eSound_Exhaust_Frame_0;
+						soundNumber = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ENGINE_1;
 						soundSpeedAdjust += 0.25f;
 						soundDurationAdjust = 0.5f * (1 / soundSpeedAdjust);
 					}
 					if (frType == 1)
 					{
-						soundNumber = BikeMaster.SoundBanks.eSound_Exhaust_Frame_1;
+						soundNumber = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ENGINE_2;
 						soundSpeedAdjust += 0.1f;
 						soundDurationAdjust = 0.5f * (1 / soundSpeedAdjust);
 						soundIncreaseFrequencyAdjust = 0.18f;
 					}
 					if (frType == 2)
 					{
-						soundNumber = BikeMaster.SoundBanks.eSound_Exhaust_Frame_2;
+						soundNumber = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ENGINE_3;
 						// Frame type 2 replaces the base pitch rather than adding to it, giving a
 						// lower floor of 0.4 instead of 0.75.
 						soundSpeedAdjust = wheelsFractionalSpeed * 0.75f + 0.4f;
@@ -359,7 +359,7 @@ public class Frame : MonoBehaviour
 					}
 					if (frType == 3)
 					{
-						soundNumber = BikeMaster.SoundBanks.eSound_Exhaust_Frame_3;
+						soundNumber = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ENGINE_4;
 						soundIncreaseFrequencyAdjust = 0.2f;
 					}
 					// A small random variation of plus or minus 2% in pitch and interval keeps the
@@ -504,7 +504,7 @@ public class Frame : MonoBehaviour
 							if (rb2d.velocity.x > 0.025f)
 							{
 								soundStillPlaying = false;
-								if (!PersistentLocalScript.Instance.QueryPlayingOneShotSound(BikeMaster.SoundBanks.eSound_Wheel_Slide))
+								if (!PersistentLocalScript.Instance.QueryPlayingOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.SLIDE_1))
 								{
 									float pitchToUse = 1.0f;
 									int groundTypeFront = WheelFront.Instance.getGroundType();
@@ -532,14 +532,14 @@ public class Frame : MonoBehaviour
                                     pitchToUse = pitchAdjuster1;
 									if (pitchAdjuster2 > pitchAdjuster1)
 										pitchToUse = pitchAdjuster2;
-									PersistentLocalScript.Instance.PlayOneShotSound(BikeMaster.SoundBanks.eSound_Wheel_Slide, pitchToUse);
+									PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.SLIDE_1, pitchToUse);
 								}
 							}
 						}
 					}
 					if (soundStillPlaying)
 					{
-						PersistentLocalScript.Instance.StopOneShotSound(BikeMaster.SoundBanks.eSound_Wheel_Slide);
+						PersistentLocalScript.Instance.StopOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.SLIDE_1);
 					}
 					// Brakes  
 					// Get lower
@@ -928,9 +928,9 @@ public class Frame : MonoBehaviour
 					performingAerial = false;
 					// Correct to just 360 or -360 level
 					float resultingAdjustment = 0;
-					if (aerialRotationCompleted < 0)
+					if (aerialDirectionFract < 0)
 					{
-						resultingAdjustment = -360.0f - aerialRotationCompleted;
+						resultingAdjustment = aerialRotationCompleted - 360.0f;
 						if (resultingAdjustment > 0)
 							resultingAdjustment = 0;
 					}
@@ -1097,7 +1097,7 @@ public class Frame : MonoBehaviour
 					isInAir = false;
 					timeSinceOnGround = 0.0f;
 					// Landing noise
-					PersistentLocalScript.Instance.PlayOneShotSound(BikeMaster.SoundBanks.eSound_Bike_Landing, 1.25f);
+					PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.HIT_GROUND, 1.25f);
 					performingAerial = false;
 					wasInAir[WAS_IN_AIR_ARRAY_SIZE - 1] = false;
 					// Landing dust
@@ -1511,7 +1511,7 @@ public class Frame : MonoBehaviour
 	public void jump()
 	{
 		// Note, we do allow you to double jump!
-		PersistentLocalScript.Instance.PlayOneShotSound(BikeMaster.SoundBanks.eSound_Bike_Jump, 0.75f);
+		PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.PLAYER_JUMP, 0.75f);
 		// The vertical velocity is zeroed so every jump gets the same impulse, whether the bike
 		// was rising or falling.
 		Vector2 xVel = new Vector2(rb2d.velocity.x, 0);
@@ -1590,7 +1590,7 @@ public class Frame : MonoBehaviour
 			// 0.85 seconds upward.
 			aerialTotalTime *= totalTypeAdjust;
 			// Aerial rotation noise
-			PersistentLocalScript.Instance.PlayOneShotSound(BikeMaster.SoundBanks.eSound_Bike_Aerial_Spin, 1.0f);
+			PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BIRD_TURN, 1.0f);
 		}
 	}
 

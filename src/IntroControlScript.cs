@@ -2150,7 +2150,7 @@ public class IntroControlScript : MonoBehaviour
 					// height. With a view height of 10 the pitch is 1.75. Rows split at +0.875,
 					// -0.875 and -2.625 on the Y before the camera offset.
 					aVPHeight *= COMBO_BOX_FULL_WIDTH;
-					// aVPHeight * 1.5 is also the line above which the camera-offset Y counts as
+					// aVPHeight * 1.5 is also the line above which the offset-free Y counts as
 					// the bell area.
 					aVPHeight *= COMBO_TOP_GAP;
 
@@ -2161,7 +2161,7 @@ public class IntroControlScript : MonoBehaviour
 						currentLevelSelectButtonSelection = LEVEL_SEL_EXIT;
 					}
 					//Then Bell area above the level buttons
-					else if (aY > aVPHeight * (1.5f))
+					else if (aPreTransY > aVPHeight * (1.5f))
 					{
 					    currentLevelSelectButtonSelection = LEVEL_SEL_BELL_ICON;
 					}
@@ -2275,7 +2275,7 @@ public class IntroControlScript : MonoBehaviour
 						{
 							currentLevelSelectButtonSelection = LEVEL_SEL_EXIT;
 						}
-						else if (aMY > aVPHeight * (1.5f))
+						else if (aPreTransY > aVPHeight * (1.5f))
 						{
 							currentLevelSelectButtonSelection = LEVEL_SEL_BELL_ICON;
 						}

@@ -1886,7 +1886,7 @@ public class LevelDoneIconScript : MonoBehaviour
                             float pitchMod = timesAroundScoreLoop;
                             pitchMod *= 0.01f;
                             newPitch += pitchMod;
-                            PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SFX_TRACKS.SFX_FINISH_COMPLETE_FX, newPitch);
+                            PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.CLOCK_TICK, newPitch);
                             timerForDigitTransfer = 0;
                             // A return of zero means nothing was moved this step, which ends the
                             // transfer. Otherwise the digit display is advanced by the amount the
@@ -1937,14 +1937,14 @@ public class LevelDoneIconScript : MonoBehaviour
                         float gemMod = timesAroundGemLoop;
                         gemMod *= 0.10f;
                         newPitch += gemMod;
-                        int sndType = (int)PersistentLocalScript.SFX_TRACKS.SFX_LIFE_GAIN;
+                        int sndType = (int)PersistentLocalScript.SOUND_FX_ONESHOT.GEM_COLLECT;
 
                         // Once the steps outnumber the gems collected, the other sound is played.
                         // For example, with 2 gems, steps 3, 4 and 5 use SFX_SPIT_BUBBLE_1. The
                         // pitch still rises by 0.1 per step from 1.0.
                         if (timesAroundGemLoop > GameControl.Instance.getTotalGemsCollected())
                         {
-                            sndType = (int)PersistentLocalScript.SFX_TRACKS.SFX_SPIT_BUBBLE_1;
+                            sndType = (int)PersistentLocalScript.SOUND_FX_ONESHOT.FRUIT_COLLECT_1;
                         }
                     
                         PersistentLocalScript.Instance.PlayOneShotSound(sndType, newPitch);
@@ -2077,7 +2077,7 @@ public class LevelDoneIconScript : MonoBehaviour
                         float timeMod = timesAroundTimeLoop;
                         timeMod *= 0.02f;
                         newPitch += timeMod;
-                        PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SFX_TRACKS.SFX_FINISH_COMPLETE_FX, newPitch);
+                        PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.CLOCK_TICK, newPitch);
                         timerForDigitTransfer = 0;
 
                         if (totalSecondsRemainingOnLevel <= 0)

@@ -285,25 +285,25 @@ public class LevelSelectButtonScript : MonoBehaviour {
 		else if (isButtonForLevelBase(buttonType)) {
 			int levelThatButtonMapsTo = getLevelThatButtonMapsTo(buttonType);
 			int themeBeingUsed = PersistentLocalScript.Instance.GetThemeForSpecifiedLevel(levelThatButtonMapsTo);
-			if (themeBeingUsed == (int)LevelScript.THEMES_ENUM.RED_BLACK) {
+			if (themeBeingUsed == (int)PersistentLocalScript.THEMES.GRASS) {
 				baseImageNum = 2;
 			}
-			if (themeBeingUsed == (int)LevelScript.THEMES_ENUM.BLUE_BLACK) {
+			if (themeBeingUsed == (int)PersistentLocalScript.THEMES.SOIL) {
 				baseImageNum = 4;
 			}
-			if (themeBeingUsed == (int)LevelScript.THEMES_ENUM.PURPLE_BLACK) {
+			if (themeBeingUsed == (int)PersistentLocalScript.THEMES.SAND) {
 				baseImageNum = 6;
 			}
-			if (themeBeingUsed == (int)LevelScript.THEMES_ENUM.GREEN_BLACK) {
+			if (themeBeingUsed == (int)PersistentLocalScript.THEMES.BRICK) {
 				baseImageNum = 8;
 			}
-			if (themeBeingUsed == (int)LevelScript.THEMES_ENUM.ORANGE_BLACK) {
+			if (themeBeingUsed == (int)PersistentLocalScript.THEMES.STONE) {
 				baseImageNum = 10;
 			}
-			if (themeBeingUsed == (int)LevelScript.THEMES_ENUM.YELLOW_BLACK) {
+			if (themeBeingUsed == (int)PersistentLocalScript.THEMES.SNOW) {
 				baseImageNum = 12;
 			}
-			if (themeBeingUsed == (int)LevelScript.THEMES_ENUM.WHITE_GRAY) {
+			if (themeBeingUsed == (int)PersistentLocalScript.THEMES.ICE) {
 				baseImageNum = 14;
 			}
 		}
@@ -317,13 +317,13 @@ public class LevelSelectButtonScript : MonoBehaviour {
 			}
 			else {
 				int trophySettingForLevel = PersistentLocalScript.Instance.GetTrophySettingForLevel(levelThatButtonMapsTo);
-				if (trophySettingForLevel == (int)LevelScript.TROPHY_STATUS.NO_TROPHY) {
+				if (trophySettingForLevel == (int)PersistentLocalScript.TROPHY_SETTING.NONE) {
 					baseImageNum = 17;
 				}
-				else if (trophySettingForLevel == (int)LevelScript.TROPHY_STATUS.BRONZE_TROPHY) {
+				else if (trophySettingForLevel == (int)PersistentLocalScript.TROPHY_SETTING.BRONZE) {
 					baseImageNum = 18;
 				}
-				else if (trophySettingForLevel == (int)LevelScript.TROPHY_STATUS.SILVER_TROPHY) {
+				else if (trophySettingForLevel == (int)PersistentLocalScript.TROPHY_SETTING.SILVER) {
 					baseImageNum = 19;
 				}
 				else {

@@ -54,8 +54,8 @@ public class MovingObjectArrayScript : MonoBehaviour
 		{
 			if (creatureLive[i] == true && CreaturesArray[i] != null)
 			{
-				int creatureMapYpMax = CreaturesArray[i].GetComponent<MovingObjectScript>().getMapYpMax();
-				int creatureMapYpMin = CreaturesArray[i].GetComponent<MovingObjectScript>().getMapYpMin();
+				float creatureMapYpMax = CreaturesArray[i].GetComponent<MovingObjectScript>().getMapYpMax();
+				float creatureMapYpMin = CreaturesArray[i].GetComponent<MovingObjectScript>().getMapYpMin();
 				// The creature is removed only when its whole vertical extent is outside the band.
 				if (creatureMapYpMax < pLowestVisibleRow || creatureMapYpMin > pHighestVisibleRow)
 				{

@@ -161,8 +161,7 @@ public class MovingObjectScript : MonoBehaviour {
         static int RANGE_ARRAY_STRIDE = 4;
         /// <summary>
         /// Four floats per creature (xmin, xmax, ymin, ymax) as offsets from the base position.
-        /// enableCreature only ever reads the first record, so every type gets the y range -1..1.5
-        /// and no x range.
+        /// enableCreature reads the record at creatureType*RANGE_ARRAY_STRIDE.
         /// </summary>
         static float[] MOVE_RANGE_FROM_BASEPOS = {  0f,0f,-1f,1.5f,//SpiderLine
                                                     0f,0f,-1f,1.5f,//Spider
@@ -289,12 +288,12 @@ public class MovingObjectScript : MonoBehaviour {
         yScaleCurrent = 1f;
         rotationCurrent = 0f;
 
-        mapXpRangeMin = mapXpMaster + MOVE_RANGE_FROM_BASEPOS[RANGE_IDX_X_MIN];
-        mapXpRangeMax = mapXpMaster + MOVE_RANGE_FROM_BASEPOS[RANGE_IDX_X_MAX];
+        mapXpRangeMin = mapXpMaster + MOVE_RANGE_FROM_BASEPOS[creatureType*RANGE_ARRAY_STRIDE + RANGE_IDX_X_MIN];
+        mapXpRangeMax = mapXpMaster + MOVE_RANGE_FROM_BASEPOS[creatureType*RANGE_ARRAY_STRIDE + RANGE_IDX_X_MAX];
         mapXpRangeCtr = mapXpRangeMin + (mapXpRangeMax - mapXpRangeMin)*0.5f;
 
-        mapYpRangeMin = mapYpMaster + MOVE_RANGE_FROM_BASEPOS[RANGE_IDX_Y_MIN];
-        mapYpRangeMax = mapYpMaster + MOVE_RANGE_FROM_BASEPOS[RANGE_IDX_Y_MAX];
+        mapYpRangeMin = mapYpMaster + MOVE_RANGE_FROM_BASEPOS[creatureType*RANGE_ARRAY_STRIDE + RANGE_IDX_Y_MIN];
+        mapYpRangeMax = mapYpMaster + MOVE_RANGE_FROM_BASEPOS[creatureType*RANGE_ARRAY_STRIDE + RANGE_IDX_Y_MAX];
         mapYpRangeCtr = mapYpRangeMin + (mapYpRangeMax - mapYpRangeMin) * 0.5f;
 
 
@@ -554,7 +553,7 @@ public class MovingObjectScript : MonoBehaviour {
                     // edges in world y.
                     if(mapYpCurrent >= (CameraPlacement.Instance.getViewBottomEdge()+CameraPlacement.Instance.getCameraYPos()) && 
                         mapYpCurrent <= (CameraPlacement.Instance.getViewTopEdge() + CameraPlacement.Instance.getCameraYPos()))
-                        if(Frame.Instance.shouldMovingObjectSoundsPlay())PersistentLocalScript.Instance.PlayOneShotSound(PersistentLocalScript.SoundsetType.SPIDER_SINGLE,1f);
+                        if(Frame.Instance.shouldMovingObjectSoundsPlay())PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.SPIDER_DROP,1f);
                 }
 
             }
@@ -717,13 +716,13 @@ public class MovingObjectScript : MonoBehaviour {
                 if(currentImageForType == (int)CATERPILLAR_IMAGES.LF_FLAT || currentImageForType == (int)CATERPILLAR_IMAGES.RT_FLAT)
                 {
                     if ((mapYpCurrent >= (CameraPlacement.Instance.getViewBottomEdge() + CameraPlacement.Instance.getCameraYPos())) && (mapYpCurrent <= (CameraPlacement.Instance.getViewTopEdge() + CameraPlacement.Instance.getCameraYPos()))) {
-                        if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound(PersistentLocalScript.SoundsetType.CATERPILLAR_WING_BUZZ_WING_FORWARD,1f);
+                        if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.CATERPILLAR_1,1f);
                     }
                 }
                 if (currentImageForType == (int)CATERPILLAR_IMAGES.LF_UP || currentImageForType == (int)CATERPILLAR_IMAGES.RT_UP)
                 {
                     if ((mapYpCurrent >= (CameraPlacement.Instance.getViewBottomEdge() + CameraPlacement.Instance.getCameraYPos())) && (mapYpCurrent <= (CameraPlacement.Instance.getViewTopEdge() + CameraPlacement.Instance.getCameraYPos()))) {
-                        if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound(PersistentLocalScript.SoundsetType.CATERPILLAR_WING_BUZZ_WING_BACK,1f);
+                        if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.CATERPILLAR_2,1f);
                     }
                 }
             }
@@ -748,7 +747,7 @@ public class MovingObjectScript : MonoBehaviour {
 
                     //tweet <- we don't want to do this for Every bird flap. So I'm doing it per cycle
                     if ((mapYpCurrent >= (CameraPlacement.Instance.getViewBottomEdge() + CameraPlacement.Instance.getCameraYPos())) && (mapYpCurrent <= (CameraPlacement.Instance.getViewTopEdge() + CameraPlacement.Instance.getCameraYPos()))) {
-                        if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound(PersistentLocalScript.SoundsetType.TWEET,1f);
+                        if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BIRD_FLAPS,1f);
                     }
                     
 
@@ -798,7 +797,7 @@ public class MovingObjectScript : MonoBehaviour {
 
             //birdflip sound
             if ((prevBirdFlip != flipXScale) && (mapYpCurrent >= (CameraPlacement.Instance.getViewBottomEdge() + CameraPlacement.Instance.getCameraYPos())) && (mapYpCurrent <= (CameraPlacement.Instance.getViewTopEdge() + CameraPlacement.Instance.getCameraYPos()))) {
-                if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound(PersistentLocalScript.SoundsetType.TOONBP5,1f);
+                if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BIRD_TURN,1f);
             }
             prevBirdFlip = flipXScale;
 
@@ -868,7 +867,7 @@ public class MovingObjectScript : MonoBehaviour {
             if (prevPenguinStage != -1 && prevPenguinStage != curPenguinStage && (mapYpCurrent >= (CameraPlacement.Instance.getViewBottomEdge() + CameraPlacement.Instance.getCameraYPos())) && (mapYpCurrent <= (CameraPlacement.Instance.getViewTopEdge() + CameraPlacement.Instance.getCameraYPos()))){
                 // A honk plays on entering stage 2 (just after appearing) and stage 4 (the turn).
                 if (curPenguinStage == 2 || curPenguinStage == 4) {
-                    if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound(PersistentLocalScript.SoundsetType.PENGUIN_HONK,1f);
+                    if (Frame.Instance.shouldMovingObjectSoundsPlay()) PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.PENGUIN,1f);
                 }
             }
             prevPenguinStage = curPenguinStage;

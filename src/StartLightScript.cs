@@ -327,7 +327,7 @@ public class StartLightScript : MonoBehaviour
 						if( imageNum == (int)(AVAILABLE_FRAMES.LIGHT_OFF) )
 						{
 							PersistentLocalScript.Instance.PlayOneShotSound(
-								(int)(PersistentLocalScript.ShortSound.SS_START_LIGHT_OUT),//sound order, sound choice
+								(int)(PersistentLocalScript.SOUND_FX_ONESHOT.START_LIGHT),//sound order, sound choice
 								0.5f//volume
 							);
 						}
@@ -339,12 +339,12 @@ public class StartLightScript : MonoBehaviour
 						if( imageNum == (int)(AVAILABLE_FRAMES.LIGHT_GREEN) && thisLightControlsGreenONSound == true )
 						{
 							PersistentLocalScript.Instance.PlayOneShotSound(
-								(int)(PersistentLocalScript.ShortSound.SS_START_LIGHT_OUT),//sound order, sound choice
+								(int)(PersistentLocalScript.SOUND_FX_ONESHOT.START_LIGHT),//sound order, sound choice
 								1f//volume
 							);
 
 							PersistentLocalScript.Instance.PlayOneShotSound(
-								(int)(PersistentLocalScript.ShortSound.SS_GREEN_START_LIGHT_ON),//sound order, sound choice
+								(int)(PersistentLocalScript.SOUND_FX_ONESHOT.START_LIGHT),//sound order, sound choice
 								1f//volume
 							);
 						}

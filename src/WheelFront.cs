@@ -159,8 +159,7 @@ public class WheelFront : MonoBehaviour
         Collider2D c2d = GetComponent<CircleCollider2D>();
 
         float maxFriction=0.0f;
-        // NameToLayer returns a layer index, not a bit mask, while IsTouchingLayers takes a mask.
-        if( ((CircleCollider2D)c2d).IsTouchingLayers( LayerMask.NameToLayer("platforms") ) )
+        if( ((CircleCollider2D)c2d).IsTouchingLayers( 1 << LayerMask.NameToLayer("platforms") ) )
         {
             int c = ((CircleCollider2D)c2d).GetContacts(contactArray);
 

@@ -173,7 +173,7 @@ public class WheelRear : MonoBehaviour {
 
 		// Only contacts on the "platforms" layer count. With no such contact, the method returns
 		// false and leaves wheelOnGroundType unchanged.
-		if (mycoll.IsTouchingLayers (LayerMask.NameToLayer("platforms"))) {
+		if (mycoll.IsTouchingLayers (1 << LayerMask.NameToLayer("platforms"))) {
 
 			// See whether material is something with higher friction
 			int numContactPoints = mycoll.GetContacts (contactArray);
