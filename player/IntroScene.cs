@@ -85,13 +85,7 @@ public static class IntroScene
 	static void Build()
 	{
 		new GameObject("PersistentLocalScript").AddComponent<PersistentLocalScript>();
-		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0f, 0f, -10f);
-		Camera camera = cam.AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = 6.75f;
-		cam.AddComponent<CameraPlacement>();
+		Kit.MainCamera();
 		new GameObject("CurtainController").AddComponent<CurtainControllerScript>();
 		new GameObject("IntroControl").AddComponent<IntroControlScript>();
 	}

@@ -79,4 +79,16 @@ public static class Kit
 			fields[i].SetValue(component, Blanks(sprites[i].count));
 		}
 	}
+
+	// The orthographic main camera both scenes hold, with the game's CameraPlacement on it.
+	public static void MainCamera()
+	{
+		GameObject cam = new GameObject("Main Camera");
+		cam.tag = "MainCamera";
+		cam.transform.position = new Vector3(0f, 0f, -10f);
+		Camera camera = cam.AddComponent<Camera>();
+		camera.orthographic = true;
+		camera.orthographicSize = 6.75f;
+		cam.AddComponent<CameraPlacement>();
+	}
 }

@@ -112,13 +112,7 @@ public static class Level01Scene
 
 	static void Build()
 	{
-		GameObject cam = new GameObject("Main Camera");
-		cam.tag = "MainCamera";
-		cam.transform.position = new Vector3(0f, 0f, -10f);
-		Camera camera = cam.AddComponent<Camera>();
-		camera.orthographic = true;
-		camera.orthographicSize = 6.75f;
-		cam.AddComponent<CameraPlacement>();
+		Kit.MainCamera();
 		foreach (var c in Controllers)
 		{
 			new GameObject(c.name).AddComponent(c.type);
@@ -203,7 +197,7 @@ public static class Level01Scene
 	/// copies of the last positions are refreshed; Frame's XpPrevious is private, so the next
 	/// Frame.Update sees the move as motion (a move right past the edge wraps, as driving would).
 	/// </summary>
-	public static void Place(float x, float y)
+	public static void Place(float x, float y, Vector2? velocity = null)
 	{
 		if (BikeMaster.Instance == null || Frame.Instance == null)
 		{
@@ -214,5 +208,13 @@ public static class Level01Scene
 		Frame.Instance.copyCurrentPositionToPrevFramePos();
 		WheelFront.Instance.copyCurrentPositionToPrevFramePos();
 		WheelRear.Instance.copyCurrentPositionToPrevFramePos();
+		// With a velocity, the frame and wheels move at it, as the engine's physics would report.
+		if (velocity.HasValue)
+		{
+			foreach (Component part in new Component[] { Frame.Instance, WheelFront.Instance, WheelRear.Instance })
+			{
+				part.GetComponent<Rigidbody2D>().velocity = velocity.Value;
+			}
+		}
 	}
 }

@@ -19,8 +19,7 @@ public static class Program
 		string line;
 		while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
 		{
-			string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-			if (w.Length > 0 && !Run(w))
+			if (line.Trim().Length > 0 && !Run(line))
 			{
 				EngineHost.Print("unknown command");
 			}
@@ -41,8 +40,10 @@ public static class Program
 		return new Vector3(F(x) * Screen.width, F(y) * Screen.height, 0f);
 	}
 
-	static bool Run(string[] w)
+	/// Runs one typed command (the tests drive the game through this too); false when it is unknown.
+	public static bool Run(string line)
 	{
+		string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		switch (w[0] + " " + w.Length)
 		{
 			case "frames 2":
@@ -80,6 +81,9 @@ public static class Program
 				return true;
 			case "place 3":
 				Level01Scene.Place(F(w[1]), F(w[2]));
+				return true;
+			case "place 5":
+				Level01Scene.Place(F(w[1]), F(w[2]), new Vector2(F(w[3]), F(w[4])));
 				return true;
 			case "status 1":
 				EngineHost.Print(Status());
@@ -133,8 +137,10 @@ public static class Program
 		if (Frame.Instance != null)
 		{
 			WheelJoint2D[] joints = Frame.Instance.GetComponents<WheelJoint2D>();
-			s += string.Format(CultureInfo.InvariantCulture, " | bike {0:0.00},{1:0.00} | motors {2:0.0},{3:0.0}",
-				Frame.Instance.getXp(), Frame.Instance.getYp(), joints[0].motor.motorSpeed, joints[1].motor.motorSpeed);
+			Vector2 v = Frame.Instance.GetComponent<Rigidbody2D>().velocity;
+			s += string.Format(CultureInfo.InvariantCulture, " | bike {0:0.00},{1:0.00} | angle {2:0.0} | velocity {3:0.00},{4:0.00} | motors {5:0.0},{6:0.0}",
+				Frame.Instance.getXp(), Frame.Instance.getYp(), Frame.Instance.getLastKnownRotation(), v.x, v.y,
+				joints[0].motor.motorSpeed, joints[1].motor.motorSpeed);
 		}
 		return s;
 	}

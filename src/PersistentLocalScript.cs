@@ -815,10 +815,15 @@ public class PersistentLocalScript : MonoBehaviour {
 			file = File.Open (Application.persistentDataPath + "/savedat.dat", FileMode.Open);
 			
 			
-			// A damaged or foreign file throws here, and the stream is not closed on that path.
-			data = (GameData) binaryFormatter.Deserialize (file);
-			
-			file.Close();
+			// A damaged or foreign file throws here; the stream is closed on that path too.
+			try
+			{
+				data = (GameData) binaryFormatter.Deserialize (file);
+			}
+			finally
+			{
+				file.Close();
+			}
 			
 			selectedLevelNumber = data.selectedLevelNumber;
 			
@@ -956,9 +961,15 @@ public class PersistentLocalScript : MonoBehaviour {
 			
 			FileStream file2 = File.Open (Application.persistentDataPath + "/savedatfile2.dat", FileMode.Open);
 			
-			GameDataPart2 data2 = (GameDataPart2) binaryFormatter2.Deserialize(file2);
-			
-			file2.Close();
+			GameDataPart2 data2;
+			try
+			{
+				data2 = (GameDataPart2) binaryFormatter2.Deserialize(file2);
+			}
+			finally
+			{
+				file2.Close();
+			}
 			
 			settingsAccessed = data2.settingsAccessed;
 			instructionsAccessed  = data2.instructionsAccessed;

@@ -34,10 +34,9 @@ namespace UnityEngine.Advertisements
 			showOptions?.resultCallback?.Invoke(NextResult);
 		}
 
+		// The initialisation stays, as the game's own record of it does for the whole process.
 		internal static void Reset()
 		{
-			isInitialized = false;
-			GameId = null;
 			NextResult = ShowResult.Finished;
 			ShowCount = 0;
 		}

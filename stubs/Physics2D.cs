@@ -229,9 +229,16 @@ namespace UnityEngine
 		// Host-facing: forget the overlapping trigger pairs (on engine reset).
 		public static void Reset() { overlapping.Clear(); }
 
-		// One physics step: no motion, only OnTriggerEnter2D for trigger pairs that start to overlap.
+		// One physics step: no motion but the joints holding their bodies at their anchors, and
+		// OnTriggerEnter2D for trigger pairs that start to overlap.
 		public static bool Simulate(float step)
 		{
+			foreach (AnchoredJoint2D joint in Object.FindObjectsOfType<AnchoredJoint2D>())
+			{
+				Transform t = joint.transform;
+				if (joint.connectedBody != null)
+					joint.connectedBody.transform.position = t.position + t.rotation * Vector3.Scale(t.lossyScale, joint.anchor);
+			}
 			Collider2D[] all = Object.FindObjectsOfType<Collider2D>();
 			bool[] body = Array.ConvertAll(all, c => c.attachedRigidbody != null);
 			var now = new HashSet<(Collider2D, Collider2D)>();
