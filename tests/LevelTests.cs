@@ -58,12 +58,15 @@ public class LevelTests
 	public void J9_RearWheelieTiltsTo70AndScoresEveryHalfSecondWhileMoving()
 	{
 		StartLevel(1);
-		Frame.Instance.GetComponent<Rigidbody2D>().velocity = new Vector2(1f, 0f); // the bike rolls right
 		Run("axis Vertical 1", "frames 6");
 		Assert.Equal(36f, Frame.Instance.getLastKnownRotation(), 2);
-		Run("frames 154");
+		Run("frames 54");
 		Assert.Equal(70f, Frame.Instance.getLastKnownRotation(), 2);
 		Assert.Equal(70f, Frame.Instance.GetRotationAboutZAxis(), 2);
+		Assert.True(WheelRear.Instance.isTouchingGround());
+		Assert.False(WheelFront.Instance.isTouchingGround());
+		Assert.Equal(0, Score()); // standing still
+		Run(FormattableString.Invariant($"place {Frame.Instance.getXp()} {Frame.Instance.getYp()} 1 0"), "frames 160"); // rolling right
 		Assert.Equal(10 + 20 + 25 + 50 + 75, Score());
 		NoExceptions();
 	}
@@ -197,7 +200,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void MotorsFollowTheFrameEaseDownAfterADowngradeCruiseAtZeroAndHoldInTheAir()
+	public void MotorsFollowTheFrameEaseDownAfterADowngradeCruiseAtZeroAndHoldAfterAJump()
 	{
 		StartLevel(1);
 		BikeMaster.Instance.applyCollectableToBike(3); // frame 3: top speed -1750
@@ -212,7 +215,7 @@ public class LevelTests
 		Assert.Equal(before + 148f, Motors()[1], 2);
 		Run("frames 80");
 		Assert.Equal(new[] { -700f, -700f }, Motors());
-		Run("place -10.25 0", "axis Horizontal 0", "frames 30"); // both wheels in the air: no brake
+		Run("button Jump on", "frames 1", "button Jump off", "axis Horizontal 0", "frames 30"); // in the air, wheels still on the ground: no brake
 		Assert.Equal(new[] { -700f, -700f }, Motors());
 		NoExceptions();
 	}
@@ -247,7 +250,8 @@ public class LevelTests
 			Run("button Jump off", "frames 10", "button Jump on", "frames 2");
 			clockwise |= Frame.Instance.getLastKnownRotation() < 0;
 			anticlockwise |= Frame.Instance.getLastKnownRotation() > 0;
-			Run("frames 60");
+			for (int f = 0; f < 60 && Frame.Instance.isPerformingAerial(); f++)
+				Run("frames 1");
 			Assert.False(Frame.Instance.isPerformingAerial());
 			Assert.Equal(0f, Frame.Instance.getLastKnownRotation(), 2);
 		}
