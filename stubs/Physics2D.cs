@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's 2D physics. No dynamics: bodies keep their values and move only
-// where code puts them. Colliders answer overlap queries on their world shapes (circles exactly,
+// where code puts them, or where a joint holds them at its anchor. Colliders answer overlap queries on their world shapes (circles exactly,
 // boxes and capsules by their world bounds, within a contact skin), and Physics2D.Simulate fires
 // OnTriggerEnter2D when a trigger pair starts to overlap.
 using System;
