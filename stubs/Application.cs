@@ -69,7 +69,6 @@ namespace UnityEngine
 		static string Text(object message) => message == null ? "Null" : message.ToString();
 
 		public static void Log(object message) => EngineHost.Print(Text(message));
-		public static void LogWarning(object message) => EngineHost.Print("WARNING: " + Text(message));
 		public static void LogError(object message) => EngineHost.Print("ERROR: " + Text(message));
 	}
 
@@ -86,8 +85,7 @@ namespace UnityEngine
 		static System.Random generator = new System.Random(0);
 
 		public static void InitState(int seed) => generator = new System.Random(seed);
-		public static float value => (float)generator.NextDouble();
-		public static float Range(float minInclusive, float maxInclusive) => minInclusive + value * (maxInclusive - minInclusive);
+		public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)generator.NextDouble() * (maxInclusive - minInclusive);
 		public static int Range(int minInclusive, int maxExclusive) => maxExclusive > minInclusive ? generator.Next(minInclusive, maxExclusive) : minInclusive;
 	}
 

@@ -23,29 +23,24 @@ namespace UnityEngine
 		static readonly HashSet<string> buttonsDown = new HashSet<string>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static readonly bool[] mouseHeld = new bool[3];
-		static readonly bool[] mouseDown = new bool[3];
 		static Touch[] touchList = new Touch[0];
 
 		public static Vector3 mousePosition { get; private set; }
-		public static bool mousePresent { get; private set; } = true;
+		public static bool mousePresent => true;
 		public static bool touchSupported => true;
 		public static int touchCount => touchList.Length;
-		public static Touch[] touches => (Touch[])touchList.Clone();
 
 		public static Touch GetTouch(int index) => touchList[index];
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-		public static bool GetKey(KeyCode key) => keysDown.Contains(key);
 		public static bool GetButton(string buttonName) => buttonsHeld.Contains(buttonName);
 		public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float value) ? value : 0f;
 		public static bool GetMouseButton(int button) => mouseHeld[button];
-		public static bool GetMouseButtonDown(int button) => mouseDown[button];
 
 		// Host-facing setters.
 		public static void SetKeyDown(KeyCode key) => keysDown.Add(key);
 		public static void SetAxis(string axisName, float value) => axes[axisName] = value;
 		public static void SetMousePosition(Vector3 pixels) => mousePosition = pixels;
-		public static void SetMousePresent(bool present) => mousePresent = present;
 		public static void SetTouches(params Touch[] touches) => touchList = touches ?? new Touch[0];
 
 		public static void SetButton(string buttonName, bool held)
@@ -58,7 +53,6 @@ namespace UnityEngine
 
 		public static void SetMouseButton(int button, bool held)
 		{
-			mouseDown[button] |= held && !mouseHeld[button];
 			mouseHeld[button] = held;
 		}
 
@@ -69,7 +63,6 @@ namespace UnityEngine
 			axes.Clear();
 			Array.Clear(mouseHeld, 0, mouseHeld.Length);
 			mousePosition = Vector3.zero;
-			mousePresent = true;
 			touchList = new Touch[0];
 		}
 
@@ -77,7 +70,6 @@ namespace UnityEngine
 		{
 			keysDown.Clear();
 			buttonsDown.Clear();
-			Array.Clear(mouseDown, 0, mouseDown.Length);
 		}
 	}
 }

@@ -18,13 +18,6 @@ namespace UnityEngine
 		public RigidbodyType2D bodyType { get; set; }
 		public bool freezeRotation { get; set; }
 		public float mass { get; set; } = 1f;
-		public float gravityScale { get; set; } = 1f;
-
-		public bool isKinematic
-		{
-			get => bodyType == RigidbodyType2D.Kinematic;
-			set => bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic;
-		}
 
 		// Only dynamic bodies take forces; a force acts for one fixed step, an impulse at once.
 		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
@@ -84,7 +77,6 @@ namespace UnityEngine
 
 		internal bool Live => gameObject != null && isActiveAndEnabled;
 
-		public bool IsTouching(Collider2D collider) => Physics2D.Touch(this, collider);
 
 		public bool IsTouchingLayers(int layerMask = Physics2D.AllLayers)
 		{
@@ -177,8 +169,6 @@ namespace UnityEngine
 	public class AnchoredJoint2D : Joint2D
 	{
 		public Vector2 anchor { get; set; }
-		public Vector2 connectedAnchor { get; set; }
-		public bool autoConfigureConnectedAnchor { get; set; } = true;
 	}
 
 	public class WheelJoint2D : AnchoredJoint2D
@@ -208,16 +198,6 @@ namespace UnityEngine
 		public static void Define(string name, int index) { layers[index] = name; }
 
 		public static int NameToLayer(string layerName) => string.IsNullOrEmpty(layerName) ? -1 : Array.IndexOf(layers, layerName);
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? layers[layer] ?? "" : "";
-
-		public static int GetMask(params string[] layerNames)
-		{
-			int mask = 0;
-			foreach (string n in layerNames)
-				if (NameToLayer(n) >= 0)
-					mask |= 1 << NameToLayer(n);
-			return mask;
-		}
 	}
 
 	public static class Physics2D
