@@ -65,10 +65,7 @@ public static class IntroScene
 
 	public static void Register()
 	{
-		foreach (var p in Prefabs)
-		{
-			Kit.Register(p.path, p.type, p.renderer, p.extra, p.sprites);
-		}
+		Kit.Register(Prefabs);
 		foreach (var s in Sounds)
 		{
 			EngineHost.RegisterResource("Prefabs/SoundEffects/" + s.name, () =>

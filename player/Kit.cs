@@ -18,18 +18,6 @@ public static class Kit
 		return sprites;
 	}
 
-	/// <summary>Registers `path`; the prefab itself is built on its first Resources.Load, so this returns null.</summary>
-	public static GameObject Prefab<T>(string path, params (string field, int count)[] sprites) where T : Component
-	{
-		Register(path, typeof(T), true, null, sprites);
-		return null;
-	}
-
-	public static void Prefab<T>(string path, Action<GameObject> extra, params (string field, int count)[] sprites) where T : Component
-	{
-		Register(path, typeof(T), true, extra, sprites);
-	}
-
 	public static T SceneObject<T>(string name, params (string field, int count)[] sprites) where T : Component
 	{
 		FieldInfo[] fields = Fields(typeof(T), sprites);
@@ -40,21 +28,28 @@ public static class Kit
 		return component;
 	}
 
-	/// <summary>The untyped core of Prefab: `renderer` false leaves out the SpriteRenderer.</summary>
-	internal static void Register(string path, Type type, bool renderer, Action<GameObject> extra, (string field, int count)[] sprites)
+	/// <summary>
+	/// Registers each prefab of a table, built on its first Resources.Load: an object named after the
+	/// path's last part, a SpriteRenderer with a blank sprite unless `renderer` is false, the script
+	/// with its Sprite[] fields filled, then `extra`.
+	/// </summary>
+	public static void Register((string path, Type type, bool renderer, Action<GameObject> extra, (string field, int count)[] sprites)[] prefabs)
 	{
-		FieldInfo[] fields = Fields(type, sprites);
-		EngineHost.RegisterResource(path, () =>
+		foreach (var p in prefabs)
 		{
-			GameObject go = EngineHost.NewPrefab(path.Substring(path.LastIndexOf('/') + 1));
-			if (renderer)
+			FieldInfo[] fields = Fields(p.type, p.sprites);
+			EngineHost.RegisterResource(p.path, () =>
 			{
-				go.AddComponent<SpriteRenderer>().sprite = Sprite.CreateBlank();
-			}
-			Fill(go.AddComponent(type), fields, sprites);
-			extra?.Invoke(go);
-			return go;
-		});
+				GameObject go = EngineHost.NewPrefab(p.path.Substring(p.path.LastIndexOf('/') + 1));
+				if (p.renderer)
+				{
+					go.AddComponent<SpriteRenderer>().sprite = Sprite.CreateBlank();
+				}
+				Fill(go.AddComponent(p.type), fields, p.sprites);
+				p.extra?.Invoke(go);
+				return go;
+			});
+		}
 	}
 
 	// Looked up at registration, so a misspelt field name fails at once.

@@ -73,10 +73,7 @@ public static class Level01Scene
 
 	public static void Register()
 	{
-		foreach (var p in Prefabs)
-		{
-			Kit.Register(p.path, p.type, p.renderer, p.extra, p.sprites);
-		}
+		Kit.Register(Prefabs);
 		foreach (var m in GroundMaterials)
 		{
 			var material = m;
@@ -102,7 +99,7 @@ public static class Level01Scene
 			GameObject row = EngineHost.NewPrefab("Ground" + k);
 			row.transform.SetParent(map.transform, false);
 			row.transform.position = new Vector3(0f, GroundY + 5f * k - 0.5f, 0f);
-			row.layer = 8;
+			row.layer = LayerMask.NameToLayer("platforms");
 			BoxCollider2D box = row.AddComponent<BoxCollider2D>();
 			box.size = new Vector2(28f, 1f);
 			box.sharedMaterial = ground;

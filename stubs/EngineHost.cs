@@ -38,11 +38,7 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects)
-			{
-				go.destroyed = true;
-				foreach (Component c in go.comps)
-					c.destroyed = true;
-			}
+				MarkDestroyed(go);
 			objects.Clear();
 			doomed.Clear();
 			resources.Clear();

@@ -192,8 +192,7 @@ namespace UnityEngine
 
 		public Vector3 position
 		{
-			get => parentTransform is null ? localPosition
-				: parentTransform.position + parentTransform.rotation * Vector3.Scale(parentTransform.lossyScale, localPosition);
+			get => parentTransform is null ? localPosition : parentTransform.TransformPoint(localPosition);
 			set => localPosition = parentTransform is null ? value
 				: Divide(Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position), parentTransform.lossyScale);
 		}
@@ -203,6 +202,9 @@ namespace UnityEngine
 			get => parentTransform is null ? localRotation : parentTransform.rotation * localRotation;
 			set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 		}
+
+		// A point in this transform's local space, in world space.
+		internal Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);
 
 		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's 2D physics. No dynamics: bodies keep their values and move only
-// where code puts them, or where a joint holds them at its anchor. Colliders answer overlap queries on their world shapes (circles exactly,
-// boxes and capsules by their world bounds, within a contact skin), and Physics2D.Simulate fires
-// OnTriggerEnter2D when a trigger pair starts to overlap.
+// where code puts them, or where a joint holds them at its anchor. Colliders answer overlap
+// queries on their world shapes (circles exactly, boxes and capsules by their world bounds, within
+// a contact skin), and Physics2D.Simulate fires OnTriggerEnter2D when a trigger pair starts to
+// overlap.
 using System;
 using System.Collections.Generic;
 
@@ -49,14 +50,7 @@ namespace UnityEngine
 		// A bare Collider2D is a point.
 		internal virtual float WorldRadius => 0f;
 
-		internal Vector2 WorldCenter
-		{
-			get
-			{
-				Transform t = transform;
-				return t.position + t.rotation * Vector3.Scale(offset, t.lossyScale);
-			}
-		}
+		internal Vector2 WorldCenter => transform.TransformPoint(offset);
 
 		internal Vector2 AxisScale => new Vector2(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
 
@@ -76,7 +70,6 @@ namespace UnityEngine
 		}
 
 		internal bool Live => gameObject != null && isActiveAndEnabled;
-
 
 		public bool IsTouchingLayers(int layerMask = Physics2D.AllLayers)
 		{
@@ -214,11 +207,8 @@ namespace UnityEngine
 		public static bool Simulate(float step)
 		{
 			foreach (AnchoredJoint2D joint in Object.FindObjectsOfType<AnchoredJoint2D>())
-			{
-				Transform t = joint.transform;
 				if (joint.connectedBody != null)
-					joint.connectedBody.transform.position = t.position + t.rotation * Vector3.Scale(t.lossyScale, joint.anchor);
-			}
+					joint.connectedBody.transform.position = joint.transform.TransformPoint(joint.anchor);
 			Collider2D[] all = Object.FindObjectsOfType<Collider2D>();
 			bool[] body = Array.ConvertAll(all, c => c.attachedRigidbody != null);
 			var now = new HashSet<(Collider2D, Collider2D)>();
