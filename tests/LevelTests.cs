@@ -144,6 +144,34 @@ public class LevelTests
 		NoExceptions();
 	}
 
+	static bool Overlap(Collider2D a, Collider2D b) =>
+		a.bounds.min.x < b.bounds.max.x && b.bounds.min.x < a.bounds.max.x && a.bounds.min.y < b.bounds.max.y && b.bounds.min.y < a.bounds.max.y;
+
+	// Level 4 holds an arc whose bottom node stands on the y = 12 line (x = -3, drawn at -2.5), a spider at (10, 9)
+	// and a bomb over the top line at (2, 19), which spawns once the camera has climbed there.
+	[Fact]
+	public void J13_AnArcNodeACreatureOrABombBlowsTheBikeUpButAWheelOnTheArcDoesNot()
+	{
+		StartLevel(4);
+		Run("place -1.9 12.825", "frames 60");
+		Collider2D node = UnityEngine.Object.FindObjectsOfType<ElectricArcScript>()
+			.Select(a => a.GetComponent<Collider2D>()).OrderBy(c => (c.bounds.center - new Vector3(-3f, 12f, 0f)).magnitude).First();
+		Assert.True(Overlap(WheelRear.Instance.GetComponent<Collider2D>(), node));
+		Assert.All(Frame.Instance.GetComponents<Collider2D>(), c => Assert.False(Overlap(c, node)));
+		Assert.False(Over());
+		Run("place -2.5 12.3", "frames 3"); // the frame itself on the node
+		Assert.True(Over());
+
+		foreach (string[] moves in new[] { new[] { "place 10 9.825" }, new[] { "place 0 17.825", "frames 90", "place 2 18.6" } })
+		{
+			StartLevel(4);
+			Run(moves);
+			Run("frames 3");
+			Assert.True(Over(), moves.Last());
+		}
+		NoExceptions();
+	}
+
 	[Fact]
 	public void J14_NextLevelRecordsTheTrophyFromTheGemsAndUnlocksTheLevel()
 	{
