@@ -202,10 +202,18 @@ namespace UnityEngine
 		// Host-facing: forget the overlapping trigger pairs (on engine reset).
 		public static void Reset() { overlapping.Clear(); }
 
-		// One physics step: no motion but the joints holding their bodies at their anchors, and
-		// OnTriggerEnter2D for trigger pairs that start to overlap.
+		// One physics step: no motion but each body's pose written back from its angle in
+		// (-180, 180] (a full turn by Transform.Rotate leaves the transform at -identity), the
+		// joints holding their bodies at their anchors, and OnTriggerEnter2D for trigger pairs
+		// that start to overlap.
 		public static bool Simulate(float step)
 		{
+			foreach (Rigidbody2D rigidbody in Object.FindObjectsOfType<Rigidbody2D>())
+			{
+				Quaternion q = rigidbody.transform.rotation;
+				if (q.w < 0f)
+					rigidbody.transform.rotation = new Quaternion(-q.x, -q.y, -q.z, -q.w);
+			}
 			foreach (AnchoredJoint2D joint in Object.FindObjectsOfType<AnchoredJoint2D>())
 				if (joint.connectedBody != null)
 					joint.connectedBody.transform.position = joint.transform.TransformPoint(joint.anchor);

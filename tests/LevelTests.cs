@@ -85,6 +85,10 @@ public class LevelTests
 		Assert.False(Frame.Instance.isPerformingAerial());
 		Assert.Equal(0f, Frame.Instance.getLastKnownRotation(), 2);
 		Assert.Equal(50, Score());
+		// Landed after the full turn, the bike rears up as it does from a standstill.
+		Run("button Jump off", "axis Vertical 1", "place -10.25 -2.175 0 -1", "frames 6");
+		Assert.False(Frame.Instance.isBikeInAir());
+		Assert.Equal(36f, Frame.Instance.getLastKnownRotation(), 2);
 		NoExceptions();
 	}
 
