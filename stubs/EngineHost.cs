@@ -249,7 +249,6 @@ namespace UnityEngine
 						Disable(go, true);
 						go.transform.parentTransform?.children.Remove(go.transform);
 						MarkDestroyed(go);
-						objects.RemoveAll(g => g.destroyed);
 					}
 					else if (o is Component c)
 					{
@@ -260,6 +259,7 @@ namespace UnityEngine
 					else
 						o.destroyed = true;
 				}
+				objects.RemoveAll(g => g.destroyed);
 			}
 		}
 
