@@ -104,6 +104,15 @@ public static class Level01Scene
 			box.size = new Vector2(28f, 1f);
 			box.sharedMaterial = ground;
 		}
+		// Level 4's one obstacle, a 1 x 1 box standing on the y = 2 line at x = -3.5, off the platforms layer
+		if (level == 4)
+		{
+			GameObject obstacle = EngineHost.NewPrefab("Obstacle");
+			obstacle.transform.SetParent(map.transform, false);
+			obstacle.transform.position = new Vector3(-3.5f, 2.5f, 0f);
+			obstacle.AddComponent<BoxCollider2D>();
+			obstacle.AddComponent<ObstacleScript>();
+		}
 		return map;
 	}
 

@@ -151,19 +151,30 @@ public class LevelTests
 	static bool Overlap(Collider2D a, Collider2D b) =>
 		a.bounds.min.x < b.bounds.max.x && b.bounds.min.x < a.bounds.max.x && a.bounds.min.y < b.bounds.max.y && b.bounds.min.y < a.bounds.max.y;
 
-	// Level 4 holds an arc whose bottom node stands on the y = 12 line (x = -3, drawn at -2.5), a spider at (10, 9)
-	// and a bomb over the top line at (2, 19), which spawns once the camera has climbed there.
+	static void AssertOnlyTheRearWheelTouches(Collider2D hazard)
+	{
+		Assert.True(Overlap(WheelRear.Instance.GetComponent<Collider2D>(), hazard));
+		Assert.All(Frame.Instance.GetComponents<Collider2D>(), c => Assert.False(Overlap(c, hazard)));
+		Assert.False(Over());
+	}
+
+	// Level 4 holds an arc whose bottom node stands on the y = 12 line (x = -3, drawn at -2.5), a spider at (10, 9),
+	// a bomb over the top line at (2, 19), which spawns once the camera has climbed there, and an obstacle on the
+	// y = 2 line at x = -3.5.
 	[Fact]
-	public void J13_AnArcNodeACreatureOrABombBlowsTheBikeUpButAWheelOnTheArcDoesNot()
+	public void J13_AnArcNodeACreatureABombOrAnObstacleBlowsTheBikeUpButAWheelOnTheArcOrObstacleDoesNot()
 	{
 		StartLevel(4);
 		Run("place -1.9 12.825", "frames 60");
-		Collider2D node = UnityEngine.Object.FindObjectsOfType<ElectricArcScript>()
-			.Select(a => a.GetComponent<Collider2D>()).OrderBy(c => (c.bounds.center - new Vector3(-3f, 12f, 0f)).magnitude).First();
-		Assert.True(Overlap(WheelRear.Instance.GetComponent<Collider2D>(), node));
-		Assert.All(Frame.Instance.GetComponents<Collider2D>(), c => Assert.False(Overlap(c, node)));
-		Assert.False(Over());
+		AssertOnlyTheRearWheelTouches(UnityEngine.Object.FindObjectsOfType<ElectricArcScript>()
+			.Select(a => a.GetComponent<Collider2D>()).OrderBy(c => (c.bounds.center - new Vector3(-3f, 12f, 0f)).magnitude).First());
 		Run("place -2.5 12.3", "frames 3"); // the frame itself on the node
+		Assert.True(Over());
+
+		StartLevel(4);
+		Run("place -2.4 2.825", "frames 30");
+		AssertOnlyTheRearWheelTouches(UnityEngine.Object.FindObjectsOfType<ObstacleScript>().Single().GetComponent<Collider2D>());
+		Run("place -3.5 2.825", "frames 3"); // the frame on the obstacle
 		Assert.True(Over());
 
 		foreach (string[] moves in new[] { new[] { "place 10 9.825" }, new[] { "place 0 17.825", "frames 90", "place 2 18.6" } })
