@@ -195,10 +195,12 @@ public class BurningFuse : MonoBehaviour {
 
 		setFuseImage (fuseImage);
 
-		// Only the upper end is clamped here, so a negative fuseImage still indexes sparksAnchors
-		// with a negative value.
+		// Both ends are clamped here, so a negative fuseImage uses the first spark anchor.
 		if (pFuseImageUsed >= sparksAnchors.Length) {
 			pFuseImageUsed = sparksAnchors.Length - 1;
+		}
+		if (pFuseImageUsed < 0) {
+			pFuseImageUsed = 0;
 		}
 
 
