@@ -227,7 +227,7 @@ public class CurtainBackPartScript : MonoBehaviour {
 		                                                                            2.5f, 1.5f, -1.5f, -2.5f,      //HORIZONTAL STRIPS
 		                                                                            0.75f, 0.25f, -0.25f, -0.75f,  //HORIZONTAL STRIPS
 		                                                                            0.75f, 0.25f, -0.25f, -0.75f,  //HORIZONTAL STRIPS
-		                                                                            -2.5f, -1.5f, 1.5f, 2.5f,      //VERTICAL STRIPS
+		                                                                            0.0f, 0.0f, 0.0f, 0.0f,        //VERTICAL STRIPS
 		                                                                            2.1f, -2.1f, 2.1f, -2.1f,      //VERTICAL STRIPS
 		                                                                            -2.1f, 2.1f, -2.1f, 2.1f       //VERTICAL STRIPS
 	                                                                             };
