@@ -367,6 +367,9 @@ public class GameOverIconController : MonoBehaviour
 							// Only an axis movement from rest changes the selection, so holding a
 							// direction does not repeat.
 							if (lastHAxisValue == 0.0f) {
+								if (fAxisHCtl != 0.0f) {
+									mouseDeltaDetected = false;
+								}
 								if (fAxisHCtl < 0.0f) {
 									currentSelection = 0;
 								}

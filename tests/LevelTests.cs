@@ -217,7 +217,9 @@ public class LevelTests
 		Run("frames 300", "place 0 -1", "frames 60");
 		Assert.True(Over());
 		Assert.True(Score() > 0);
-		Run("axis Horizontal -1", "frames 2", "button Fire1 on", "frames 120");
+		// The mouse, moved once onto replay and then left still, does not undo a keyboard choice.
+		Input.SetMousePosition(new Vector3(0.75f * Screen.width, 0.5f * Screen.height, 0f));
+		Run("frames 2", "axis Horizontal -1", "frames 2", "button Fire1 on", "frames 120");
 		Assert.Equal("IntroScreen", EngineHost.CurrentScene);
 		Assert.Equal(0, Score());
 		NoExceptions();
