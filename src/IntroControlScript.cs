@@ -2511,6 +2511,7 @@ public class IntroControlScript : MonoBehaviour
 				//Display the locked message
 				levelSelectTextMessageRequired = (int)45;   //Language Appropriate
 				levelSelectTextMessageRequiredFor = (float)1.5f;
+				levelSelectMessageOnVideoCycle = false;
 				PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 0.5f);   //SoundLibrary.MENU_SELECT_SND
 			}
 			else	//We are actually starting the game now.

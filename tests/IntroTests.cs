@@ -179,6 +179,9 @@ public class IntroTests
 		Do("frames 100");
 		Assert.Equal("IntroScreen", EngineHost.CurrentScene);
 		Assert.Equal(1, Data.GetSelectedLevelNumber());
+		// Once the first message has gone, the locked notice still stays up.
+		Do("click 0.425 0.62", "frames 30");
+		Assert.Equal(new[] { "This level is locked" }, GUI.Drawn);
 
 		Do("click 0.5 0.9", "frames 200", "touch 0.425 0.7 2", "frames 2");
 		Assert.Contains("Get ready!", GUI.Drawn);
