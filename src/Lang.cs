@@ -35,9 +35,9 @@ public class Lang {
 			IEnumerator elemEnum = languageElement.GetEnumerator();
 			while(elemEnum.MoveNext())
 			{
-				// The cast throws if the language element holds a comment or text node between
-				// items.
-				XmlElement xmlItem = (XmlElement)elemEnum.Current;
+				// Comment and text nodes between items are skipped.
+				XmlElement xmlItem = elemEnum.Current as XmlElement;
+				if (xmlItem == null) continue;
 				Strings.Add(xmlItem.GetAttribute("name"), xmlItem.InnerText);
 			}
 		}
