@@ -1117,7 +1117,8 @@ public class PersistentLocalScript : MonoBehaviour {
 	/// </summary>
 	void OnEnable()
 	{
-		LoadData ();
+		if (Instance == this)
+			LoadData ();
 	}
 	
 
@@ -1127,7 +1128,8 @@ public class PersistentLocalScript : MonoBehaviour {
 	/// </summary>
 	void OnDisable()
 	{
-		SaveData ();
+		if (Instance == this)
+			SaveData ();
 	}
 	
 	

@@ -87,7 +87,7 @@ public class PersistenceTests
 	[Fact]
 	public void SecondCountedSceneSwitchShowsTheAdAndTheNextTitlePressIsSwallowed()
 	{
-		Harness.Start();
+		string folder = Harness.Start();
 		Play(ToLevelSelect, Press, "frames 150");
 		Assert.Equal("Level01", EngineHost.CurrentScene);
 		Assert.Equal(0, Advertisement.ShowCount);
@@ -102,6 +102,12 @@ public class PersistenceTests
 		Assert.Equal("IntroScreen", EngineHost.CurrentScene);
 		Play(Press, "frames 150");
 		Assert.Equal("Level01", EngineHost.CurrentScene);
+
+		// The copy of the data object that the intro's return makes saves nothing, so a boot after
+		// the game is killed starts from the defaults.
+		Harness.Start(folder);
+		Play("frames 200");
+		Assert.True(Data.IsLevelLocked(2));
 	}
 
 	[Fact]
