@@ -67,7 +67,7 @@ public class ScoreElementScript : MonoBehaviour {
 		}
 		else
 		{
-			if( isLiveOnScreen() )
+			if( isLiveOnScreen() || this.gameObject.activeSelf )
 				DisableItem();
 		}
 		
@@ -109,7 +109,7 @@ public class ScoreElementScript : MonoBehaviour {
 		}
 		else
 		{
-			if( isLiveOnScreen() )
+			if( isLiveOnScreen() || this.gameObject.activeSelf )
 				DisableItem();
 		}
 		
