@@ -133,8 +133,8 @@ public class SkyScaler : MonoBehaviour
 
         // Offsets that line up either the top or the bottom 352/1024 window of the sprite with the
         // screen.
-        YPosForLowestMapPosition = (spriteHeight * 0.5f) - ((spriteHeight * 0.5f) * (352f / 1024f));
-        YPosForHighestMapPosition = -(spriteHeight * 0.5f) + ((spriteHeight * 0.5f) * (352f / 1024f));
+        YPosForLowestMapPosition = (spriteHeight * newScale.y * 0.5f) - ((spriteHeight * newScale.y * 0.5f) * (352f / 1024f));
+        YPosForHighestMapPosition = -(spriteHeight * newScale.y * 0.5f) + ((spriteHeight * newScale.y * 0.5f) * (352f / 1024f));
 
         Transform xf = this.GetComponent<Transform>();
         SetNewPosition(xf.position.x, YPosForLowestMapPosition, xf.position.z);
