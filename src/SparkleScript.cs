@@ -232,7 +232,10 @@ public class SparkleScript : MonoBehaviour
                 }
             }
         }
-        meSpriteRenderer.sprite = availableFrames[curImage];
+        if (curImage >= 0 && curImage < availableFrames.Length)
+        {
+            meSpriteRenderer.sprite = availableFrames[curImage];
+        }
         
     }
 
