@@ -183,17 +183,23 @@ public class UIMotionAxis : MonoBehaviour {
 					if (axisTouchDetected == false){
 						bool attemptToAddTouch;
 						attemptToAddTouch = true;
+						int candidateIndex = 0;
 						if (jumpTouchDetected == true){
 							// A finger already used as the jump touch must not also become the
 							// axis touch.
 							if (Input.GetTouch(0).fingerId == jumpTouchID){
-								attemptToAddTouch = false; //Ignore jump button press for axis
+								if (Input.touchCount > 1){
+									candidateIndex = 1;
+								}
+								else {
+									attemptToAddTouch = false; //Ignore jump button press for axis
+								}
 							}
 						}
 
 						if (attemptToAddTouch == true){
-							float horzInPixels = Input.GetTouch(0).position.x;
-							float vertInPixels = Input.GetTouch(0).position.y;
+							float horzInPixels = Input.GetTouch(candidateIndex).position.x;
+							float vertInPixels = Input.GetTouch(candidateIndex).position.y;
 							// Screen pixels become -0.5..+0.5 around the centre, then world units
 							// relative to the camera.
 							horzInPixels /= Screen.width;
@@ -201,11 +207,11 @@ public class UIMotionAxis : MonoBehaviour {
 							horzInPixels -= 0.5f;
 							vertInPixels -= 0.5f;
 
-							// Only a first touch on the right half of the screen claims the axis;
+							// Only a touch on the right half of the screen claims the axis;
 							// a left-half touch becomes a jump touch instead.
 							if (horzInPixels >= 0){
 								//ignore touches on the left
-								axisTouchID = Input.GetTouch(0).fingerId;
+								axisTouchID = Input.GetTouch(candidateIndex).fingerId;
 								axisTouchDetected = true;
 								
 								horzInPixels *= CameraPlacement.Instance.getView_ActualWidthUnits();
@@ -277,6 +283,9 @@ public class UIMotionAxis : MonoBehaviour {
 								yVal = vertFromTrans/activeVRadiusActualInUnits;
 							}
 						} //Axis Touch ID
+						else {
+							axisTouchDetected = false;
+						}
 					} //Axis Touch Detected check
 
 					//look for any single touch gesture, if tripSecondaryAxisCheck is on:
@@ -299,9 +308,11 @@ public class UIMotionAxis : MonoBehaviour {
 						}
 					}
 					else {
-						// With one finger down and no left-half trip, the jump touch is released
-						// so a later second finger can jump again.
-						jumpTouchDetected = false;
+						// With one finger down, no left-half trip and that finger not the jump
+						// finger, the jump touch is released so a later second finger can jump again.
+						if (Input.GetTouch(0).fingerId != jumpTouchID){
+							jumpTouchDetected = false;
+						}
 					}
 				}
 				else {

@@ -51,6 +51,25 @@ public class LevelTests
 		Assert.Equal(new[] { -1050f, -1050f }, Motors());
 		Run("axis Horizontal 0", "frames 30");
 		Assert.Equal(new[] { 0f, 0f }, Motors());
+
+		// A finger held on the left half jumps once; the pad on the right still steers beside it,
+		// and again when its finger lifts and a new one comes down.
+		Touch jumpFinger = new Touch { fingerId = 0, position = new Vector2(0.25f * Screen.width, 0.5f * Screen.height) };
+		Touch padFinger = new Touch { fingerId = 1, position = new Vector2(0.99f * Screen.width, 0.85f * Screen.height) };
+		Input.SetTouches(jumpFinger);
+		Run("frames 12");
+		Assert.True(Frame.Instance.isBikeInAir());
+		Assert.False(Frame.Instance.isPerformingAerial());
+		Input.SetTouches(jumpFinger, padFinger);
+		Run("frames 2");
+		Assert.True(UITrackSpot.Instance.isVisible());
+		Input.SetTouches(jumpFinger);
+		Run("frames 2");
+		Assert.False(UITrackSpot.Instance.isVisible());
+		padFinger.fingerId = 2;
+		Input.SetTouches(jumpFinger, padFinger);
+		Run("frames 2");
+		Assert.True(UITrackSpot.Instance.isVisible());
 		NoExceptions();
 	}
 
