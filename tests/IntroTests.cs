@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// The intro screen's jobs (J1-J7) and the rules they rest on, played through typed commands on a
+/// The intro screen's jobs and the rules they rest on, played through typed commands on a
 /// 16:9 screen. Texts are the English string table's.
 public class IntroTests
 {
@@ -26,7 +26,7 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void J1_SettingsOpensFromTheMenuAndEscapeReturnsToTheTitle()
+	public void SettingsOpensFromTheMenuAndEscapeReturnsToTheTitle()
 	{
 		Harness.Start();
 		Do("frames 120");
@@ -40,7 +40,7 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void J2_SettingsClicksSetRiderMusicAndLanguage()
+	public void SettingsClicksSetRiderMusicAndLanguage()
 	{
 		Harness.Start();
 		Do("frames 120", "click 0.75 0.33", "frames 80");
@@ -63,7 +63,7 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void J3_InstructionsOpenOnTheKeysPageAndATouchTurnsToTheTouchPage()
+	public void InstructionsOpenOnTheKeysPageAndATouchTurnsToTheTouchPage()
 	{
 		Harness.Start();
 		Do("frames 120", "click 0.75 0.33", "frames 80", "key Escape", "frames 80", "click 0.25 0.33", "frames 80");
@@ -76,7 +76,7 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void J4_PrivacyLinkOpensThePolicyAndEscapeReturnsToTheTitle()
+	public void PrivacyLinkOpensThePolicyAndEscapeReturnsToTheTitle()
 	{
 		Harness.Start();
 		Do("frames 120", "click 0.95 0.2", "frames 80");
@@ -90,13 +90,13 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void J5_TopHalfOfLevelOneTileStartsLevelOne()
+	public void TopHalfOfLevelOneTileStartsLevelOne()
 	{
 		Harness.Start();
 		ToLevelSelect();
 		Assert.Contains("gui: Select a level", EngineHost.Lines);
 
-		// Above the tile's centre: the bell area begins only above the top row (slip S1).
+		// Above the tile's centre: the bell area begins only above the top row.
 		Do("click 0.275 0.72", "frames 3");
 		Assert.Contains("Get ready!", GUI.Drawn);
 		Do("frames 100");
@@ -105,7 +105,7 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void J6_BellShowsTheVideoAndUnlocksTheNextLevel()
+	public void BellShowsTheVideoAndUnlocksTheNextLevel()
 	{
 		Harness.Start();
 		ToLevelSelect();
@@ -120,7 +120,7 @@ public class IntroTests
 	}
 
 	[Fact]
-	public void J7_EscapeOnTheTitleClosesTheCurtainsSavesAndQuits()
+	public void EscapeOnTheTitleClosesTheCurtainsSavesAndQuits()
 	{
 		string folder = Harness.Start();
 		Do("frames 120", "click 0.75 0.33", "frames 80", "click 0.55 0.25", "frames 30", "key Escape", "frames 80");
@@ -168,7 +168,7 @@ public class IntroTests
 	}
 
 	// A locked level answers with a message and stays on the menu; once unlocked, a tap on the top
-	// half of its tile starts it (the touch side of slip S1).
+	// half of its tile starts it.
 	[Fact]
 	public void LockedLevelRefusesUntilUnlocked()
 	{

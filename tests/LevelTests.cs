@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// Level01 jobs (J8-J16) played through the player's scene and commands, then the rules they rest on.
+/// Level01 jobs played through the player's scene and commands, then the rules they rest on.
 public class LevelTests
 {
 	static void Run(params string[] lines)
@@ -39,7 +39,7 @@ public class LevelTests
 		.Select(f => Array.IndexOf(f.availableFrames, f.GetComponent<SpriteRenderer>().sprite)).ToArray();
 
 	[Fact]
-	public void J8_DriveSpeedsUpToTheTopSpeedAndNoInputBrakesToAStop()
+	public void DriveSpeedsUpToTheTopSpeedAndNoInputBrakesToAStop()
 	{
 		StartLevel(1);
 		Run("axis Horizontal 1", "frames 30");
@@ -74,7 +74,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J9_RearWheelieTiltsTo70AndScoresEveryHalfSecondWhileMoving()
+	public void RearWheelieTiltsTo70AndScoresEveryHalfSecondWhileMoving()
 	{
 		StartLevel(1);
 		Run("axis Vertical 1", "frames 6");
@@ -91,7 +91,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J10_JumpLiftsTheBikeAndAFreshPressInTheAirSpinsItOnceAndScores()
+	public void JumpLiftsTheBikeAndAFreshPressInTheAirSpinsItOnceAndScores()
 	{
 		StartLevel(1);
 		Run("button Jump on", "frames 1");
@@ -112,7 +112,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J11_DrivingOffTheRightEdgeClimbsARowAndTheFlagOnTheTopLineEndsTheLevel()
+	public void DrivingOffTheRightEdgeClimbsARowAndTheFlagOnTheTopLineEndsTheLevel()
 	{
 		StartLevel(1);
 		Run("place 13 -2.175", "frames 2");
@@ -130,17 +130,17 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J12_PickupsChangeTheBikeAddFuseTimeAndCountGems()
+	public void PickupsChangeTheBikeAddFuseTimeAndCountGems()
 	{
 		StartLevel(1);
-		BikeMaster.Instance.applyCollectableToBike(15); // wheel 3, so a frame sound keyed on the wheel would differ (S2)
+		BikeMaster.Instance.applyCollectableToBike(15); // wheel 3, so a frame sound keyed on the wheel would differ
 		Run("frames 600", "place 0 -1", "frames 2"); // FRAME_2 bobbing about (0,-1)
 		Assert.Equal(2, BikeMaster.Instance.GetCurrentFrameType());
 		Assert.Equal(2, PersistentLocalScript.Instance.GetBikeFrameType());
 		Assert.True(PersistentLocalScript.Instance.QueryPlayingOneShotSound(30)); // upgrade
 		Assert.False(PersistentLocalScript.Instance.QueryPlayingOneShotSound(10));
 		float fuse = Fuse();
-		Run("place -6 4", "frames 1"); // cherry at (-6,4): +5 s, and its pop-up says so (S6)
+		Run("place -6 4", "frames 1"); // cherry at (-6,4): +5 s, and its pop-up says so
 		Assert.Equal(fuse + 5f - 1f / 60f, Fuse(), 3);
 		Assert.Contains(17, Popups());
 		Assert.DoesNotContain(16, Popups());
@@ -156,7 +156,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J13_TheFuseRunningOutBlowsTheBikeUp()
+	public void TheFuseRunningOutBlowsTheBikeUp()
 	{
 		StartLevel(1);
 		Run("frames 2500");
@@ -181,7 +181,7 @@ public class LevelTests
 	// a bomb over the top line at (2, 19), which spawns once the camera has climbed there, and an obstacle on the
 	// y = 2 line at x = -3.5.
 	[Fact]
-	public void J13_AnArcNodeACreatureABombOrAnObstacleBlowsTheBikeUpButAWheelOnTheArcOrObstacleDoesNot()
+	public void AnArcNodeACreatureABombOrAnObstacleBlowsTheBikeUpButAWheelOnTheArcOrObstacleDoesNot()
 	{
 		StartLevel(4);
 		Run("place -1.9 12.825", "frames 60");
@@ -207,7 +207,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J14_NextLevelRecordsTheTrophyFromTheGemsAndUnlocksTheLevel()
+	public void NextLevelRecordsTheTrophyFromTheGemsAndUnlocksTheLevel()
 	{
 		StartLevel(1);
 		Run("place 6 -2", "frames 1", "place -10 -2.175", "frames 1", "place 5.5 17.825", "frames 1");
@@ -219,11 +219,11 @@ public class LevelTests
 		Assert.Equal(2, p.GetSelectedLevelNumber());
 		Assert.False(p.IsLevelLocked(2));
 		Assert.Equal(1, p.GetTrophySettingForLevel(1));
-		NoExceptions(); // the bronze trophy on show has a scale (S4)
+		NoExceptions(); // the bronze trophy on show has a scale
 	}
 
 	[Fact]
-	public void J15_GameOverReplaysTheLevelOrGoesBackToTheIntro()
+	public void GameOverReplaysTheLevelOrGoesBackToTheIntro()
 	{
 		StartLevel(10);
 		Run("place 0 -1", "frames 60"); // bomb bobbing about (0,-1)
@@ -245,7 +245,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J16_EscapeLeavesForTheIntroAndMenuQuitsAndSaves()
+	public void EscapeLeavesForTheIntroAndMenuQuitsAndSaves()
 	{
 		StartLevel(1);
 		Run("place -3 -2.175", "frames 1"); // banana: some points
@@ -306,7 +306,7 @@ public class LevelTests
 	public void ClockwiseAndAnticlockwiseAerialsBothEndLevel()
 	{
 		StartLevel(1);
-		BikeMaster.Instance.applyCollectableToBike(5); // spring 1: a 0.875 s spin ends a few degrees short (S3)
+		BikeMaster.Instance.applyCollectableToBike(5); // spring 1: a 0.875 s spin ends a few degrees short
 		Run("frames 1", "button Jump on", "frames 1");
 		bool clockwise = false, anticlockwise = false;
 		for (int i = 0; i < 8 && !(clockwise && anticlockwise); i++)
