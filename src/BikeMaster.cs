@@ -773,7 +773,7 @@ public class BikeMaster : MonoBehaviour
                 WheelFront.Instance.disableWheel();
                 WheelRear.Instance.disableWheel();
                 Head.Instance.disableHead();
-                PersistentLocalScript.Instance.PlayOneShotSound(5, 1f);
+                PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BIKE_EXPLODE, 1f);
 
             }
         }

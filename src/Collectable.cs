@@ -614,7 +614,7 @@ public class Collectable : MonoBehaviour {
             }
             if (itemType == (int)ITEM_TYPE.COLLECT_STOP)
             {
-                PersistentLocalScript.Instance.PlayOneShotSound(28, 1);
+                PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.STOP_COLLECT, 1);
                 Frame.Instance.stopMoving();
                 WheelFront.Instance.stopMoving();
                 WheelRear.Instance.stopMoving();
@@ -668,13 +668,13 @@ public class Collectable : MonoBehaviour {
                     {
                         gemVal = 0; // Skip cherry, highps!
                     }
-                    int otherVal = 11 + gemVal;
+                    int otherVal = (int)PersistentLocalScript.SOUND_FX_ONESHOT.FRUIT_COLLECT_1 + gemVal;
                     float newPitch = UnityEngine.Random.Range(0.8f, 1.2f);
                     PersistentLocalScript.Instance.PlayOneShotSound(otherVal, newPitch);
                 } else
                 {
                     float newPitch = UnityEngine.Random.Range(0.8f, 1.2f);
-                    PersistentLocalScript.Instance.PlayOneShotSound(7, newPitch);
+                    PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.CHERRY_COLLECT, newPitch);
                 }
                 FlyingScoreController.Instance.addScore(itemType == (int)ITEM_TYPE.COLLECT_CHERRY ? 17 : 16, pointX, pointY, SCORE_TIME_TOTAL, 0.5f);
                 if (itemType == (int)ITEM_TYPE.COLLECT_APPLE)
@@ -729,14 +729,14 @@ public class Collectable : MonoBehaviour {
             if (itemType == (int)ITEM_TYPE.COLLECT_BATTERY)
             {
                 // Battery SFX
-                PersistentLocalScript.Instance.PlayOneShotSound(4, 1);
+                PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BATTERY_COLLECTED, 1);
                 SparkleController.Instance.addSparklesForFruitCollected(5, 12, pointX, pointY);
                 Frame.Instance.speedBoostBatteryCollected();
             }
             if (itemType == (int)ITEM_TYPE.COLLECT_CLOCK)
             {
                 // clcok SFX
-                PersistentLocalScript.Instance.PlayOneShotSound(8, 1);
+                PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.CLOCK_COLLECT, 1);
                 SparkleController.Instance.addSparklesForFruitCollected(5, 13, pointX, pointY);
                 BikeMaster.Instance.addTimeToFuse(10);
                 FlyingScoreController.Instance.addScore(18, pointX, pointY, SCORE_TIME_TOTAL, 0.5f);

@@ -838,7 +838,7 @@ public class GameControl : MonoBehaviour
             gameIsOver = true;
 
             //Local script controls sound.
-            PersistentLocalScript.Instance.PlayOneShotSound(16, 1);
+            PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.GAMEOVER_LOST, 1);
 
             //this is unsatisfactory as the score is being altered at first
             //detection of the event but the display is not updated until after
@@ -861,7 +861,7 @@ public class GameControl : MonoBehaviour
             levelIsCompleted = true;
 
             //Local script controls sound.
-            PersistentLocalScript.Instance.PlayOneShotSound(22, 1);
+            PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.LEVEL_COMPLETE, 1);
 
             //this is unsatisfactory as the score is being altered at first
             //detection of the event but the display is not updated until after

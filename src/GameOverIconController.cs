@@ -398,7 +398,7 @@ public class GameOverIconController : MonoBehaviour
 							if (currentSelection == 1) {
 								fPitch = 1.25f;
 							}
-							PersistentLocalScript.Instance.PlayOneShotSound(1, fPitch);
+							PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_03, fPitch);
 						}
 						
 					}
@@ -442,7 +442,7 @@ public class GameOverIconController : MonoBehaviour
 			if (currentSelection == 1) {
 				fPitch = 1.25f;
 			}
-			PersistentLocalScript.Instance.PlayOneShotSound(0, fPitch);
+			PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, fPitch);
 		}
 	}
 }

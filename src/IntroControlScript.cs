@@ -1490,7 +1490,7 @@ public class IntroControlScript : MonoBehaviour
 			if (currentMainIntroButtonSelection == INTRO_BUTTON_PRIVACY)
 				aPitch = 1.2f;
 
-			PersistentLocalScript.Instance.PlayOneShotSound((int)1, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
+			PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_03, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
 		}
 	}
 
@@ -1531,7 +1531,7 @@ public class IntroControlScript : MonoBehaviour
 					// Quit starts the curtains closing. Update calls Application.Quit once they
 					// reach their target.
 					checkForBeginAnimation ((int)INTRO_PRESET_STATES.INTRO_SCREEN_OFF);
-					PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 0.8f);   //SoundLibrary.MENU_SELECT_SND
+					PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 0.8f);   //SoundLibrary.MENU_SELECT_SND
 				} else if (currentMainIntroButtonSelection == INTRO_BUTTON_INSTRUCTIONS)
 				{
 					//The Instructions button is only enabled if the user has looked at the settings
@@ -1542,7 +1542,7 @@ public class IntroControlScript : MonoBehaviour
 						mainOption_InstructionsPressed= true;
 						checkForBeginAnimation ((int)INTRO_PRESET_STATES.INSTRUCTION_STAGE_ON);
 						PersistentLocalScript.Instance.notifyInstructionsAccessed();
-						PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.0f);   //SoundLibrary.MENU_SELECT_SND
+						PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.0f);   //SoundLibrary.MENU_SELECT_SND
 					}
 					else
 					{
@@ -1565,7 +1565,7 @@ public class IntroControlScript : MonoBehaviour
 						currentLevelSelectButtonSelection = PersistentLocalScript.Instance.GetSelectedLevelNumber ();
 						checkForBeginAnimation ((int)INTRO_PRESET_STATES.LEVEL_SELECT_STAGE_ON);
 
-						PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.2f);   //SoundLibrary.MENU_SELECT_SND
+						PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.2f);   //SoundLibrary.MENU_SELECT_SND
 					}
 					else
 					{
@@ -1579,14 +1579,14 @@ public class IntroControlScript : MonoBehaviour
 					checkForBeginAnimation ((int)INTRO_PRESET_STATES.SETTINGS_STAGE_ON);
 					// Opening settings marks it as seen, which unlocks Instructions on the title.
 					PersistentLocalScript.Instance.notifySettingsAccessed();
-					PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.05f);   //SoundLibrary.MENU_SELECT_SND
+					PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.05f);   //SoundLibrary.MENU_SELECT_SND
 				} else if (currentMainIntroButtonSelection == INTRO_BUTTON_PRIVACY)
 				{
 					mainOption_PrivacyPressed = true;
 					privacyOptionExitPressed = false;
 					privacyOptionLinkPressed = false;
 					checkForBeginAnimation ((int)INTRO_PRESET_STATES.PRIVACY_STAGE_ON);
-					PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.1f);   //SoundLibrary.MENU_SELECT_SND
+					PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.1f);   //SoundLibrary.MENU_SELECT_SND
 				}
 			}
 		}
@@ -1788,7 +1788,7 @@ public class IntroControlScript : MonoBehaviour
 			else if (currentPrivacyButtonSelection == PRIVACY_BUTTON_WEBSITE)
 				aPitch = 1.2f;
 
-			PersistentLocalScript.Instance.PlayOneShotSound((int)1, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
+			PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_03, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
 		}
 	}
 
@@ -1817,7 +1817,7 @@ public class IntroControlScript : MonoBehaviour
 			mainOption_PrivacyPressed = false;
 			privacyOptionExitPressed = true;
 			checkForBeginAnimation ((int)INTRO_PRESET_STATES.TITLE_STAGE_ON);
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.0f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.0f);   //SoundLibrary.MENU_SELECT_SND
 
 		} 
 
@@ -1827,7 +1827,7 @@ public class IntroControlScript : MonoBehaviour
 			mainOption_PrivacyPressed = true;
 			privacyOptionExitPressed = false;
 			checkForBeginAnimation ((int)INTRO_PRESET_STATES.TITLE_STAGE_ON);
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.2f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.2f);   //SoundLibrary.MENU_SELECT_SND
 
 			//Only link to website if system has been defined to.
 			if (PersistentLocalScript.Instance != null && PersistentLocalScript.LINK_TO_EXTERNAL_POLICY)
@@ -2049,7 +2049,7 @@ public class IntroControlScript : MonoBehaviour
 			if (currentInstructionButtonSelection == INSTRUCTION_MODE_HEALTH)
 				aPitch = 1.4f;
 
-			PersistentLocalScript.Instance.PlayOneShotSound((int)1, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
+			PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_03, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
 		}
 	}
 
@@ -2079,7 +2079,7 @@ public class IntroControlScript : MonoBehaviour
 		if (currentInstructionButtonSelection == INSTRUCTION_MODE_EXIT)
 		{
 			//Play a sound for cancel
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.0f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.0f);   //SoundLibrary.MENU_SELECT_SND
 			mainOption_InstructionsPressed = false;
 			instructionsOption_ExitPressed = true;
 
@@ -2460,7 +2460,7 @@ public class IntroControlScript : MonoBehaviour
 				// the bell (33) gives 1.825. Exit gives 1.0.
 				float aPitch = 1.0f + (currentLevelSelectButtonSelection * 1.0f / 40);
 
-				PersistentLocalScript.Instance.PlayOneShotSound((int)1, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
+				PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_03, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
 			}
 		}
 	}
@@ -2492,7 +2492,7 @@ public class IntroControlScript : MonoBehaviour
 			//Go back to the title screen
 			levelSelectFirstMessageShown = false;
 			checkForBeginAnimation ((int)INTRO_PRESET_STATES.TITLE_STAGE_ON);
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.0f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.0f);   //SoundLibrary.MENU_SELECT_SND
 
 		} 
 		else if (currentLevelSelectButtonSelection == LEVEL_SEL_BELL_ICON)
@@ -2512,7 +2512,7 @@ public class IntroControlScript : MonoBehaviour
 				levelSelectTextMessageRequired = (int)45;   //Language Appropriate
 				levelSelectTextMessageRequiredFor = (float)1.5f;
 				levelSelectMessageOnVideoCycle = false;
-				PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 0.5f);   //SoundLibrary.MENU_SELECT_SND
+				PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 0.5f);   //SoundLibrary.MENU_SELECT_SND
 			}
 			else	//We are actually starting the game now.
 			{
@@ -2525,7 +2525,7 @@ public class IntroControlScript : MonoBehaviour
 				// This uses the same 1/40-per-level pitch as moving the cursor, so each level
 				// sounds the same when it is entered as when it is selected.
 				float aPitch = (float)1.0 + (currentLevelSelectButtonSelection * 1.0f / 40);
-				PersistentLocalScript.Instance.PlayOneShotSound((int)0, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
+				PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, aPitch); 	//SoundLibrary.MENU_TRANSITION_SND
 			}
 		}
 	}
@@ -2864,7 +2864,7 @@ public class IntroControlScript : MonoBehaviour
 
 		if (aHasTransitioned)
 		{
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)1, aTransitionRoot); 	//SoundLibrary.MENU_TRANSITION_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_03, aTransitionRoot); 	//SoundLibrary.MENU_TRANSITION_SND
 		}
 	}
 
@@ -2969,7 +2969,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)-1;
 			settingsTextMessageRequiredFor = (float)0.0f;
 			checkForBeginAnimation ((int)INTRO_PRESET_STATES.TITLE_STAGE_ON);
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.0f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.0f);   //SoundLibrary.MENU_SELECT_SND
 		} 
 		else if (pBtn == ICON_RIDER_MALE)
 		{
@@ -2978,7 +2978,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)24;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.1f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.1f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == ICON_RIDER_FEMALE)
 		{
@@ -2987,7 +2987,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)25;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.3f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.3f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 2)
 		{
@@ -2995,7 +2995,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)26;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.2f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.2f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 3)
 		{
@@ -3003,7 +3003,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)27;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 0.9f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 0.9f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 4)
 		{
@@ -3011,7 +3011,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)31;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 5)
 		{
@@ -3019,7 +3019,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)32;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 6)
 		{
@@ -3027,7 +3027,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)33;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 7)
 		{
@@ -3035,7 +3035,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)34;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 8)
 		{
@@ -3043,7 +3043,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)35;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 9)
 		{
@@ -3051,7 +3051,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)36;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 10)
 		{
@@ -3059,7 +3059,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)37;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 11)
 		{
@@ -3067,7 +3067,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)38;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 12)
 		{
@@ -3075,7 +3075,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)39;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 13)
 		{
@@ -3084,7 +3084,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)40;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 14)
 		{
@@ -3092,7 +3092,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)41;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 15)
 		{
@@ -3100,7 +3100,7 @@ public class IntroControlScript : MonoBehaviour
 			settingsTextMessageRequired = (int)42;	//Language Appropriate
 			settingsTextMessageRequiredFor = (float)2.0f;
 			setSettingsSelectedButtons ();
-			PersistentLocalScript.Instance.PlayOneShotSound ((int)0, 1.4f);   //SoundLibrary.MENU_SELECT_SND
+			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 	}
 }

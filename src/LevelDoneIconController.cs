@@ -411,7 +411,7 @@ public class LevelDoneIconController : MonoBehaviour {
 
 			float readPitch = 1.10f;
 
-			PersistentLocalScript.Instance.PlayOneShotSound(0,readPitch);
+			PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02,readPitch);
 
 			underlayBox.GetComponent<UIUnderlayBoxScript>().startDisappearing();
 		}

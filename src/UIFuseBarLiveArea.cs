@@ -118,7 +118,7 @@ public class UIFuseBarLiveArea : MonoBehaviour
                         finalSecsSoundFXCounter -= 0.25f;
                     }
 
-                    PersistentLocalScript.Instance.PlayOneShotSound(29, finalSecPitch);
+                    PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.TIME_RUNNING_OUT, finalSecPitch);
                     // Pitch rises 0.05 per tick in the last band. Example: starting at 1.75, the
                     // sixth tick plays at 2.0.
                     finalSecPitch += 0.05f;
@@ -137,7 +137,7 @@ public class UIFuseBarLiveArea : MonoBehaviour
                         finalSecsSoundFXCounter -= 0.5f;
                     }
 
-                    PersistentLocalScript.Instance.PlayOneShotSound(29, 1.6f);
+                    PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.TIME_RUNNING_OUT, 1.6f);
 
                 }
             }
@@ -153,7 +153,7 @@ public class UIFuseBarLiveArea : MonoBehaviour
                         finalSecsSoundFXCounter -= 0.5f;
                     }
 
-                    PersistentLocalScript.Instance.PlayOneShotSound(29, 1.5f);
+                    PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.TIME_RUNNING_OUT, 1.5f);
                 }
             }
             else if (timeElapsed >= (maxTime - 11.0f))
@@ -169,7 +169,7 @@ public class UIFuseBarLiveArea : MonoBehaviour
                     // Unlike the faster bands, this subtracts once, so a long frame can leave the
                     // counter above 1 and tick again on the next call.
                     finalSecsSoundFXCounter -= 1.0f;
-                    PersistentLocalScript.Instance.PlayOneShotSound(29, 1.4f);
+                    PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.TIME_RUNNING_OUT, 1.4f);
                 }
             }
 
