@@ -67,7 +67,7 @@ public class CollectableController : MonoBehaviour {
 
         sinAmpl = 1.0f;
 
-        radiansPer360Degrees = (float)(2 * Mathf.PI);
+        radiansPer360Degrees = 2 * Mathf.PI;
         // One full sine wave across one screen width of map units.
         sinRadiansPerMapUnit = radiansPer360Degrees / CameraPlacement.MAP_UNITS_PER_SCREEN_WIDTH;
 

@@ -285,7 +285,7 @@ public class CurtainBackPartScript : MonoBehaviour {
 		timeElapsedOnAnim = 0;
 		totalTimeForAnim = pTotalAnimTime;
 		
-		SpriteRenderer rend = GetComponent<SpriteRenderer>() as SpriteRenderer;
+		SpriteRenderer rend = GetComponent<SpriteRenderer>();
 		float xProportOfScreen = SCREEN_WIDTH_PROPORTION_FOR_TYPES[pCurtainType];   //So for FullScreen, it'll be 1.0f...it's the proportion that X is relative to FULL WIDTH
 		float yProportOfScreen = SCREEN_HEIGHT_PROPORTION_FOR_TYPES[pCurtainType];   //So for FullScreen, it'll be 1.0f...it's the proportion that Y is relative to FULL HEIGHT
 		
@@ -466,7 +466,7 @@ public class CurtainBackPartScript : MonoBehaviour {
 		myTransform.localScale = new Vector3(xScaleCur, yScaleCur, myTransform.localScale.z);
 		myTransform.localRotation = Quaternion.Euler(0, 0, rotateCur);
 		
-		SpriteRenderer rend = GetComponent<SpriteRenderer>() as SpriteRenderer;
+		SpriteRenderer rend = GetComponent<SpriteRenderer>();
 		Color rendColor = rend.color;
 		rendColor.a = alphaCur;
 		rend.color = rendColor;

@@ -352,7 +352,7 @@ public class IntroControlScript : MonoBehaviour
 			TextBoxContainers [i] = null;
 			textBoxContainersRequired [i] = -1;
 		}
-		languageNum = (int)0;
+		languageNum = 0;
 
 		GameObject aObj2 = Resources.Load ("Prefabs/Overlay/EdgeMaskController") as GameObject;
 		EdgeMasks = Instantiate (aObj2) as GameObject;
@@ -440,19 +440,19 @@ public class IntroControlScript : MonoBehaviour
 		mainOption_SettingsPressed = false;
 		mainOption_PrivacyPressed = false;
 
-		mainScreenTextMessageRequired = (int)-1;
-		mainScreenTextMessageRequiredFor = (float)0.0f;
+		mainScreenTextMessageRequired = -1;
+		mainScreenTextMessageRequiredFor = 0.0f;
 		// First-run guidance: message 48 until settings is opened, then 49 until instructions are
 		// opened.
 		if (!PersistentLocalScript.Instance.haveSettingsBeenAccessed ()) 
 		{
-			mainScreenTextMessageRequired = (int)48;	//Language Appropriate
-			mainScreenTextMessageRequiredFor = (float)3.0f;
+			mainScreenTextMessageRequired = 48;	//Language Appropriate
+			mainScreenTextMessageRequiredFor = 3.0f;
 		} 
 		else if (!PersistentLocalScript.Instance.haveInstructionsBeenAccessed ()) 
 		{
-			mainScreenTextMessageRequired = (int)49;	//Language Appropriate
-			mainScreenTextMessageRequiredFor = (float)2.5f;
+			mainScreenTextMessageRequired = 49;	//Language Appropriate
+			mainScreenTextMessageRequiredFor = 2.5f;
 			currentMainIntroButtonSelection = 1;		//INTRO_BUTTON_INSTRUCTIONS
 			setMainSelectedButton();
 		}
@@ -466,7 +466,7 @@ public class IntroControlScript : MonoBehaviour
 		// Any value 0 to 4 here is overwritten by setInstructionsSelectedButton through
 		// reqdInstructionDialogOnDisplay.
 		currentInstructionButtonSelection = 1;		//INSTRUCTIONS_BUTTON_RIDER;	//Overwritten for display immediately.
-		currentInstructionDialogOnDisplay = (int)-1;
+		currentInstructionDialogOnDisplay = -1;
 		setInstructionsSelectedButton();
 		instructionsOption_ExitPressed = false;
 
@@ -479,34 +479,34 @@ public class IntroControlScript : MonoBehaviour
 
 		currentSettingsCursorRow = SETTINGS_ROW_EXIT;
 
-		currentSettingsRiderSel = (int)ICON_RIDER_MALE;
+		currentSettingsRiderSel = ICON_RIDER_MALE;
 		if (PersistentLocalScript.Instance.IsRiderFemale())
-			currentSettingsRiderSel = (int)ICON_RIDER_FEMALE;
+			currentSettingsRiderSel = ICON_RIDER_FEMALE;
 
-		currentSettingsMusicSel = (int)ICON_MUSIC_ON;
+		currentSettingsMusicSel = ICON_MUSIC_ON;
 		if (PersistentLocalScript.Instance.IsMusicSwitchedOFF ())
-			currentSettingsMusicSel = (int)ICON_MUSIC_OFF;
+			currentSettingsMusicSel = ICON_MUSIC_OFF;
 		
 		// The flag selection takes the stored language number. setSettingsSelectedButtons assumes
 		// it is between 0 and 11.
 		currentSettingsFlagSel = PersistentLocalScript.Instance.GetCurrentLanguageNumber ();
 		
-		settingsTextMessageRequired = (int)-1;
-		settingsTextMessageRequiredFor = (float)0.0f;
+		settingsTextMessageRequired = -1;
+		settingsTextMessageRequiredFor = 0.0f;
 
 		levelSelectFirstMessageShown = false;
-		levelSelectTextMessageRequired = (int)-1;
-		levelSelectTextMessageRequiredFor = (float)0.0f;
+		levelSelectTextMessageRequired = -1;
+		levelSelectTextMessageRequiredFor = 0.0f;
 		levelSelectMessageOnVideoCycle = false;
 		
-		offerVideoCurCycleTime = (float)2.5f;
-		offerVideoFlashCycleTime = (float)0.0f;
-		offerVideoCycleOnTime = (float)1.5f;
-		offerVideoCycleOffTime = (float)4.0f;
+		offerVideoCurCycleTime = 2.5f;
+		offerVideoFlashCycleTime = 0.0f;
+		offerVideoCycleOnTime = 1.5f;
+		offerVideoCycleOffTime = 4.0f;
 		offerVideoShowing = false;
 
 		flashVideoButtonOn = false;
-		timeTillSwitchFlashVideoButton = (float)1.0f;
+		timeTillSwitchFlashVideoButton = 1.0f;
 
 		offerCyclesCompleted = 0;
 
@@ -708,12 +708,12 @@ public class IntroControlScript : MonoBehaviour
 			offerVideoFlashCycleTime = (float)0.0;
 			offerVideoShowing = false;
 			flashVideoButtonOn = false;
-			timeTillSwitchFlashVideoButton = (float)1.0f;
+			timeTillSwitchFlashVideoButton = 1.0f;
 			offerCyclesCompleted = 0;
 
 			levelSelectFirstMessageShown = false;
-			levelSelectTextMessageRequired = (int)-1;
-			levelSelectTextMessageRequiredFor = (float)0.0f;
+			levelSelectTextMessageRequired = -1;
+			levelSelectTextMessageRequiredFor = 0.0f;
 			levelSelectMessageOnVideoCycle = false;
 
 		}
@@ -750,22 +750,22 @@ public class IntroControlScript : MonoBehaviour
 				//haven't seen the settings or instructions screen yet.
 				if (!PersistentLocalScript.Instance.haveSettingsBeenAccessed ()) 
 				{
-					mainScreenTextMessageRequired = (int)48;	//Language Appropriate
-					mainScreenTextMessageRequiredFor = (float)3.0f;
+					mainScreenTextMessageRequired = 48;	//Language Appropriate
+					mainScreenTextMessageRequiredFor = 3.0f;
 					currentMainIntroButtonSelection = 3;		//INTRO_BUTTON_SETTINGS 
 					setMainSelectedButton ();
 				} 
 				else if (!PersistentLocalScript.Instance.haveInstructionsBeenAccessed ()) 
 				{
-					mainScreenTextMessageRequired = (int)49;	//Language Appropriate
-					mainScreenTextMessageRequiredFor = (float)2.5f;
+					mainScreenTextMessageRequired = 49;	//Language Appropriate
+					mainScreenTextMessageRequiredFor = 2.5f;
 					currentMainIntroButtonSelection = 1;		//INTRO_BUTTON_INSTRUCTIONS
 					setMainSelectedButton ();
 				}
 				else
 				{
-					mainScreenTextMessageRequired = (int)-1;
-					mainScreenTextMessageRequiredFor = (float)0.0f;
+					mainScreenTextMessageRequired = -1;
+					mainScreenTextMessageRequiredFor = 0.0f;
 				}
 			}
 		}
@@ -968,8 +968,8 @@ public class IntroControlScript : MonoBehaviour
 						mainScreenTextMessageRequiredFor -= Time.deltaTime;
 						if (mainScreenTextMessageRequiredFor <= (float)0.0)
 						{
-							mainScreenTextMessageRequired = (int)-1;
-							mainScreenTextMessageRequiredFor = (float)0.0f;
+							mainScreenTextMessageRequired = -1;
+							mainScreenTextMessageRequiredFor = 0.0f;
 						}
 					}
 					checkTitleScreenInput ();
@@ -982,7 +982,7 @@ public class IntroControlScript : MonoBehaviour
 					// On the privacy page, message 23 is shown only when an external policy link
 					// is configured.
 					if (PersistentLocalScript.LINK_TO_EXTERNAL_POLICY)
-						aMouseOver = (int)23;	//Language Appropriate
+						aMouseOver = 23;	//Language Appropriate
 
 					checkPrivacyScreenInput ();
 					setTextBoxRequirements (aMouseOver, -1, -1, -1, -1);
@@ -1023,21 +1023,21 @@ public class IntroControlScript : MonoBehaviour
 					{
 						// The first entry shows message 43 for 1.5 s. The flag is reset when
 						// leaving, so it shows again on each visit.
-						levelSelectTextMessageRequired = (int)43;
-						levelSelectTextMessageRequiredFor = (float)1.5f;
+						levelSelectTextMessageRequired = 43;
+						levelSelectTextMessageRequiredFor = 1.5f;
 						levelSelectFirstMessageShown = true;
 					}
 
 					// A timed message counts down unless the video-offer cycle owns the message
 					// slot.
-					if ((levelSelectTextMessageRequired >= (int)0) && (!levelSelectMessageOnVideoCycle))
+					if ((levelSelectTextMessageRequired >= 0) && (!levelSelectMessageOnVideoCycle))
 					{
 						//Display messages to user if timeout expired
 						levelSelectTextMessageRequiredFor -= Time.deltaTime;
 						if (levelSelectTextMessageRequiredFor <= (float)0.0)
 						{
-							levelSelectTextMessageRequired = (int)-1;
-							levelSelectTextMessageRequiredFor = (float)0.0f;
+							levelSelectTextMessageRequired = -1;
+							levelSelectTextMessageRequiredFor = 0.0f;
 						}
 
 						//Allow user to preempt the message on exit by closing curtains at 0.25 sec
@@ -1070,11 +1070,11 @@ public class IntroControlScript : MonoBehaviour
 								{
 									rewardMessageRequiredFor = (float)0.0;
 								}
-								levelSelectTextMessageRequired = (int)47;   //Language Appropriate
+								levelSelectTextMessageRequired = 47;   //Language Appropriate
 							}
 							else
 							{
-								levelSelectTextMessageRequired = (int)(-1);
+								levelSelectTextMessageRequired = -1;
 							}
 						}
 						else
@@ -1084,7 +1084,7 @@ public class IntroControlScript : MonoBehaviour
 								//init to display till expires
 								rewardMessageShown = true;
 								rewardMessageRequiredFor = (float)3.0;
-								levelSelectTextMessageRequired = (int)47;   //Language Appropriate
+								levelSelectTextMessageRequired = 47;   //Language Appropriate
 								// The flag is cleared at once so that one reward shows its message
 								// only once.
 								PersistentLocalScript.Instance.clearRewardMessageFlag();
@@ -1121,12 +1121,12 @@ public class IntroControlScript : MonoBehaviour
 									//Only display if we havent yet shown this message 4 times.
 									if (offerCyclesCompleted < 4)
 									{
-										levelSelectTextMessageRequired = (int)46;   //Language Appropriate
+										levelSelectTextMessageRequired = 46;   //Language Appropriate
 									}
 								}
 								else
 								{
-									levelSelectTextMessageRequired = (int)(-1);
+									levelSelectTextMessageRequired = -1;
 								}
 
 								//Flash the Video Button if necessary
@@ -1181,8 +1181,8 @@ public class IntroControlScript : MonoBehaviour
 						settingsTextMessageRequiredFor -= Time.deltaTime;
 						if (settingsTextMessageRequiredFor <= (float)0.0)
 						{
-							settingsTextMessageRequired = (int)-1;
-							settingsTextMessageRequiredFor = (float)0.0f;
+							settingsTextMessageRequired = -1;
+							settingsTextMessageRequiredFor = 0.0f;
 						}
 					}
 
@@ -1548,8 +1548,8 @@ public class IntroControlScript : MonoBehaviour
 					{
 						// A locked Instructions press shows the settings prompt (48) for 2.5 s
 						// instead.
-						mainScreenTextMessageRequired = (int)48;	//Language Appropriate
-						mainScreenTextMessageRequiredFor = (float)2.5f;
+						mainScreenTextMessageRequired = 48;	//Language Appropriate
+						mainScreenTextMessageRequiredFor = 2.5f;
 					}
 				}
 				else if (currentMainIntroButtonSelection == INTRO_BUTTON_START)
@@ -1570,8 +1570,8 @@ public class IntroControlScript : MonoBehaviour
 					else
 					{
 						// A locked Start shows prompt 49 for 2.5 s instead.
-						mainScreenTextMessageRequired = (int)49;	//Language Appropriate
-						mainScreenTextMessageRequiredFor = (float)2.5f;
+						mainScreenTextMessageRequired = 49;	//Language Appropriate
+						mainScreenTextMessageRequiredFor = 2.5f;
 					}
 				} else if (currentMainIntroButtonSelection == INTRO_BUTTON_SETTINGS)
 				{
@@ -2509,8 +2509,8 @@ public class IntroControlScript : MonoBehaviour
 			if (PersistentLocalScript.Instance.IsLevelLocked (currentLevelSelectButtonSelection))
 			{
 				//Display the locked message
-				levelSelectTextMessageRequired = (int)45;   //Language Appropriate
-				levelSelectTextMessageRequiredFor = (float)1.5f;
+				levelSelectTextMessageRequired = 45;   //Language Appropriate
+				levelSelectTextMessageRequiredFor = 1.5f;
 				levelSelectMessageOnVideoCycle = false;
 				PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 0.5f);   //SoundLibrary.MENU_SELECT_SND
 			}
@@ -2519,8 +2519,8 @@ public class IntroControlScript : MonoBehaviour
 				startInProgress = true;
 				// The start message lasts 0.75 s. The curtains close when 0.25 s of it remains,
 				// and the level loads once they are closed.
-				levelSelectTextMessageRequired = (int)44;   //Language Appropriate
-				levelSelectTextMessageRequiredFor = (float)0.75f;
+				levelSelectTextMessageRequired = 44;   //Language Appropriate
+				levelSelectTextMessageRequiredFor = 0.75f;
 				PersistentLocalScript.Instance.PrepareForNewGame(currentLevelSelectButtonSelection);					//Must be called first
 				// This uses the same 1/40-per-level pitch as moving the cursor, so each level
 				// sounds the same when it is entered as when it is selected.
@@ -2550,7 +2550,7 @@ public class IntroControlScript : MonoBehaviour
 		{
 			currentSettingsCursorRow = SETTINGS_ROW_EXIT;
 			// 16 is the exit button index.
-			SettingsOptionPressed ((int)16);
+			SettingsOptionPressed (16);
 			return;
 		}
 
@@ -2966,139 +2966,139 @@ public class IntroControlScript : MonoBehaviour
 			//Play a sound for cancel
 			mainOption_SettingsPressed = false;
 			settingsOption_ExitPressed = true;
-			settingsTextMessageRequired = (int)-1;
-			settingsTextMessageRequiredFor = (float)0.0f;
+			settingsTextMessageRequired = -1;
+			settingsTextMessageRequiredFor = 0.0f;
 			checkForBeginAnimation ((int)INTRO_PRESET_STATES.TITLE_STAGE_ON);
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.0f);   //SoundLibrary.MENU_SELECT_SND
 		} 
 		else if (pBtn == ICON_RIDER_MALE)
 		{
 			//Play a sound for button preference
-			currentSettingsRiderSel = (int)ICON_RIDER_MALE;
-			settingsTextMessageRequired = (int)24;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsRiderSel = ICON_RIDER_MALE;
+			settingsTextMessageRequired = 24;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.1f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == ICON_RIDER_FEMALE)
 		{
 			//Play a sound for button preference
-			currentSettingsRiderSel = (int)ICON_RIDER_FEMALE;
-			settingsTextMessageRequired = (int)25;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsRiderSel = ICON_RIDER_FEMALE;
+			settingsTextMessageRequired = 25;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.3f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 2)
 		{
-			currentSettingsMusicSel = (int)ICON_MUSIC_ON;
-			settingsTextMessageRequired = (int)26;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsMusicSel = ICON_MUSIC_ON;
+			settingsTextMessageRequired = 26;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.2f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 3)
 		{
-			currentSettingsMusicSel = (int)ICON_MUSIC_OFF;
-			settingsTextMessageRequired = (int)27;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsMusicSel = ICON_MUSIC_OFF;
+			settingsTextMessageRequired = 27;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 0.9f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 4)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_BRASIL;
-			settingsTextMessageRequired = (int)31;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_BRASIL;
+			settingsTextMessageRequired = 31;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 5)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_CHINA;
-			settingsTextMessageRequired = (int)32;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_CHINA;
+			settingsTextMessageRequired = 32;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 6)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_FRANCE;
-			settingsTextMessageRequired = (int)33;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_FRANCE;
+			settingsTextMessageRequired = 33;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 7)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_GERMANY;
-			settingsTextMessageRequired = (int)34;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_GERMANY;
+			settingsTextMessageRequired = 34;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 8)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_ITALY;
-			settingsTextMessageRequired = (int)35;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_ITALY;
+			settingsTextMessageRequired = 35;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 9)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_JAPAN;
-			settingsTextMessageRequired = (int)36;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_JAPAN;
+			settingsTextMessageRequired = 36;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 10)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_PORTUGAL;
-			settingsTextMessageRequired = (int)37;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_PORTUGAL;
+			settingsTextMessageRequired = 37;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 11)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_RUSSIA;
-			settingsTextMessageRequired = (int)38;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_RUSSIA;
+			settingsTextMessageRequired = 38;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 12)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_SPAIN;
-			settingsTextMessageRequired = (int)39;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_SPAIN;
+			settingsTextMessageRequired = 39;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 13)
 		{
 			//Play a sound for button preference
-			currentSettingsFlagSel = (int)ICON_FLAG_UK;
-			settingsTextMessageRequired = (int)40;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_UK;
+			settingsTextMessageRequired = 40;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 14)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_US;
-			settingsTextMessageRequired = (int)41;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_US;
+			settingsTextMessageRequired = 41;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}
 		else if (pBtn == 15)
 		{
-			currentSettingsFlagSel = (int)ICON_FLAG_ARAB;
-			settingsTextMessageRequired = (int)42;	//Language Appropriate
-			settingsTextMessageRequiredFor = (float)2.0f;
+			currentSettingsFlagSel = ICON_FLAG_ARAB;
+			settingsTextMessageRequired = 42;	//Language Appropriate
+			settingsTextMessageRequiredFor = 2.0f;
 			setSettingsSelectedButtons ();
 			PersistentLocalScript.Instance.PlayOneShotSound ((int)PersistentLocalScript.SOUND_FX_ONESHOT.BUTTON_PRESS_02, 1.4f);   //SoundLibrary.MENU_SELECT_SND
 		}

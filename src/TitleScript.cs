@@ -71,7 +71,7 @@ public class TitleScript : MonoBehaviour {
 
 		// Sprite bounds are read once here, so the size used for preset scaling is that of the
 		// sprite assigned in the scene, not of later frames from availableFrames.
-		SpriteRenderer rend = GetComponent<SpriteRenderer>() as SpriteRenderer;
+		SpriteRenderer rend = GetComponent<SpriteRenderer>();
 		spriteWid = rend.sprite.bounds.size.x;
 		spriteHgt = rend.sprite.bounds.size.y;
 		
@@ -170,7 +170,7 @@ public class TitleScript : MonoBehaviour {
 		
 		myTransform.localScale = new Vector3(scaleCur, scaleCur, myTransform.localScale.z);   //Since it's defined by a flat Scale for both X and Y it preserves the sprite's aspect
 		
-		SpriteRenderer rend = GetComponent<SpriteRenderer>() as SpriteRenderer;
+		SpriteRenderer rend = GetComponent<SpriteRenderer>();
 		Color rendColor = rend.color;
 		rendColor.a = alphaCur;
 		rend.color = rendColor;
