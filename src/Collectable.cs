@@ -542,54 +542,54 @@ public class Collectable : MonoBehaviour {
             FlyingScoreController.Instance.addScore(points, pointX, pointY, SCORE_TIME_TOTAL, 0.5f);
 
             // Frames 0-3 are compared against GetCurrentFrameType, as springs and shocks use
-            // their own getters. Sound 10 plays when the bike's current value is higher than the
-            // picked level, otherwise sound 30.
-            if (itemType >= 0 && itemType <= 3)
+            // their own getters. The downgrade sound plays when the bike's current value is higher
+            // than the picked level, otherwise the upgrade sound.
+            if (itemType >= (int)ITEM_TYPE.COLLECT_BIKE_FRAME_0 && itemType <= (int)ITEM_TYPE.COLLECT_BIKE_FRAME_3)
             {
                 int pickedItemType = itemType;
                 int curBikeVal = BikeMaster.Instance.GetCurrentFrameType();
-                int sndIdx = 30;
+                int sndIdx = (int)PersistentLocalScript.SOUND_FX_ONESHOT.UPGRADE_COLLECT;
                 if (curBikeVal > pickedItemType)
                 {
-                    sndIdx = 10;
+                    sndIdx = (int)PersistentLocalScript.SOUND_FX_ONESHOT.DOWNGRADE_COLLECT;
                 }
                 PersistentLocalScript.Instance.PlayOneShotSound(sndIdx, 1);
                 SparkleController.Instance.addSparklesForFrameCollected(itemType, pointX, pointY);
             }
 
-            if (itemType >= 8 && itemType <= 11)
+            if (itemType >= (int)ITEM_TYPE.COLLECT_BIKE_SHOCK_0 && itemType <= (int)ITEM_TYPE.COLLECT_BIKE_SHOCK_3)
             {
-                int pickedItemType = itemType - 8;
+                int pickedItemType = itemType - (int)ITEM_TYPE.COLLECT_BIKE_SHOCK_0;
                 int curBikeVal = BikeMaster.Instance.GetCurrentShockType();
-                int sndIdx = 30;
+                int sndIdx = (int)PersistentLocalScript.SOUND_FX_ONESHOT.UPGRADE_COLLECT;
                 if (curBikeVal > pickedItemType)
                 {
-                    sndIdx = 10;
+                    sndIdx = (int)PersistentLocalScript.SOUND_FX_ONESHOT.DOWNGRADE_COLLECT;
                 }
                 PersistentLocalScript.Instance.PlayOneShotSound(sndIdx, 1);
-                int colVal = itemType - 8;
+                int colVal = itemType - (int)ITEM_TYPE.COLLECT_BIKE_SHOCK_0;
                 SparkleController.Instance.addSparklesForComponentCollected(colVal, pointX, pointY);
             }
 
-            if (itemType >= 4 && itemType <= 7)
+            if (itemType >= (int)ITEM_TYPE.COLLECT_BIKE_SPRING_0 && itemType <= (int)ITEM_TYPE.COLLECT_BIKE_SPRING_3)
             {
-                int pickedItemType = itemType - 4;
+                int pickedItemType = itemType - (int)ITEM_TYPE.COLLECT_BIKE_SPRING_0;
                 int curBikeVal = BikeMaster.Instance.GetCurrentSpringType();
-                int sndIdx = 30;
+                int sndIdx = (int)PersistentLocalScript.SOUND_FX_ONESHOT.UPGRADE_COLLECT;
                 if (curBikeVal > pickedItemType)
                 {
-                    sndIdx = 10;
+                    sndIdx = (int)PersistentLocalScript.SOUND_FX_ONESHOT.DOWNGRADE_COLLECT;
                 }
                 PersistentLocalScript.Instance.PlayOneShotSound(sndIdx, 1);
-                int colVal = itemType - 4;
+                int colVal = itemType - (int)ITEM_TYPE.COLLECT_BIKE_SPRING_0;
                 SparkleController.Instance.addSparklesForComponentCollected(colVal, pointX, pointY);
             }
 
-            if (itemType >= 12 && itemType <= 15)
+            if (itemType >= (int)ITEM_TYPE.COLLECT_BIKE_WHEEL_0 && itemType <= (int)ITEM_TYPE.COLLECT_BIKE_WHEEL_3)
             {
                 // Wheel pickups swap levels 0 and 1 before comparing and sparkling, so WHEEL_0
                 // counts as level 1 and WHEEL_1 as level 0. Levels 2 and 3 stay the same.
-                int pickedItemType = itemType - 12;               
+                int pickedItemType = itemType - (int)ITEM_TYPE.COLLECT_BIKE_WHEEL_0;               
                 if(pickedItemType == 0)
                 {
                     pickedItemType = 1;
@@ -598,10 +598,10 @@ public class Collectable : MonoBehaviour {
                     pickedItemType = 0;
                 }
                 int curBikeVal = BikeMaster.Instance.GetCurrentWheelType();
-                int sndIdx = 30;
+                int sndIdx = (int)PersistentLocalScript.SOUND_FX_ONESHOT.UPGRADE_COLLECT;
                 if (curBikeVal > pickedItemType)
                 {
-                    sndIdx = 10;
+                    sndIdx = (int)PersistentLocalScript.SOUND_FX_ONESHOT.DOWNGRADE_COLLECT;
                 }
                 PersistentLocalScript.Instance.PlayOneShotSound(sndIdx, 1);
                 SparkleController.Instance.addSparklesForComponentCollected(pickedItemType, pointX, pointY);
@@ -610,7 +610,7 @@ public class Collectable : MonoBehaviour {
             if (itemType == (int)ITEM_TYPE.COLLECT_BOMB)
             {
                 BikeMaster.Instance.notifyShouldBeExploding();
-                SparkleController.Instance.addSparklesForFruitCollected(1, 14, pointX, pointY);
+                SparkleController.Instance.addSparklesForFruitCollected(1, (int)SparkleScript.SPARKLE_FRAMES.BOMB, pointX, pointY);
             }
             if (itemType == (int)ITEM_TYPE.COLLECT_STOP)
             {
@@ -618,14 +618,14 @@ public class Collectable : MonoBehaviour {
                 Frame.Instance.stopMoving();
                 WheelFront.Instance.stopMoving();
                 WheelRear.Instance.stopMoving();
-                SparkleController.Instance.addSparklesForFruitCollected(2, 11, pointX, pointY);
+                SparkleController.Instance.addSparklesForFruitCollected(2, (int)SparkleScript.SPARKLE_FRAMES.STOP_SIGN, pointX, pointY);
             }
 
             // Gems
-            if (itemType >= 18 && itemType <= 25)
+            if (itemType >= (int)ITEM_TYPE.COLLECT_GEM_01 && itemType <= (int)ITEM_TYPE.COLLECT_GEM_08)
             {
-                // Gem sound index is 18 + gems collected so far, clamped to 18..20, so the third
-                // gem and every one after it use 20.
+                // The gem sound is GEM_COLLECT_1 plus the gems collected so far, clamped to
+                // GEM_COLLECT_1..GEM_COLLECT_3, so the third gem and every one after it use the last.
                 int gemCount = GameControl.Instance.getTotalGemsCollected();
                 if (gemCount < 0)
                 {
@@ -635,7 +635,7 @@ public class Collectable : MonoBehaviour {
                 {
                     gemCount = 2;
                 }
-                int gemVal = 18 + gemCount;
+                int gemVal = (int)PersistentLocalScript.SOUND_FX_ONESHOT.GEM_COLLECT_1 + gemCount;
                 PersistentLocalScript.Instance.PlayOneShotSound(gemVal, 1);
                 SparkleController.Instance.addSparklesForFruitCollected(5, -1, pointX, pointY);
                 FlyingScoreController.Instance.addScore(17, pointX, pointY, SCORE_TIME_TOTAL, 0.5f);
@@ -646,7 +646,7 @@ public class Collectable : MonoBehaviour {
             }
 
             // Fruits
-            if (itemType >= 26 && itemType <= 35)
+            if (itemType >= (int)ITEM_TYPE.COLLECT_APPLE && itemType <= (int)ITEM_TYPE.COLLECT_PINEAPPLE)
             {
                 float timeToAdd = 1.0f;
                 int fruitIndex = 0;
@@ -730,14 +730,14 @@ public class Collectable : MonoBehaviour {
             {
                 // Battery SFX
                 PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.BATTERY_COLLECTED, 1);
-                SparkleController.Instance.addSparklesForFruitCollected(5, 12, pointX, pointY);
+                SparkleController.Instance.addSparklesForFruitCollected(5, (int)SparkleScript.SPARKLE_FRAMES.BATTERY, pointX, pointY);
                 Frame.Instance.speedBoostBatteryCollected();
             }
             if (itemType == (int)ITEM_TYPE.COLLECT_CLOCK)
             {
                 // clcok SFX
                 PersistentLocalScript.Instance.PlayOneShotSound((int)PersistentLocalScript.SOUND_FX_ONESHOT.CLOCK_COLLECT, 1);
-                SparkleController.Instance.addSparklesForFruitCollected(5, 13, pointX, pointY);
+                SparkleController.Instance.addSparklesForFruitCollected(5, (int)SparkleScript.SPARKLE_FRAMES.CLOCK, pointX, pointY);
                 BikeMaster.Instance.addTimeToFuse(10);
                 FlyingScoreController.Instance.addScore(18, pointX, pointY, SCORE_TIME_TOTAL, 0.5f);
             }
