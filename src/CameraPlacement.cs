@@ -264,17 +264,17 @@ public class CameraPlacement : MonoBehaviour {
 			// Four rising tones, then back to the first one at a slightly higher pitch
 			if (CameraMovingToYp > CameraHighestYPReached) {
 				CameraHighestYPReached = CameraMovingToYp;
-				// The cycle goes 39, 40, 41, 42, then wraps, with pitch rising by 0.25 on each
+				// The cycle goes ROW_UP_1 to ROW_UP_4, then wraps, with pitch rising by 0.25 on each
 				// wrap: 1.0, then 1.25, and so on.
-				int playThisTone = 39;		// Rise up low
+				int playThisTone = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ROW_UP_1;		// Rise up low
 				if (riseJingleToPlay == 1) {
-					playThisTone = 40;		// Rise up medium
+					playThisTone = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ROW_UP_2;		// Rise up medium
 				}
 				if (riseJingleToPlay == 2) {
-					playThisTone = 41;		// Rise up high
+					playThisTone = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ROW_UP_3;		// Rise up high
 				}
 				if (riseJingleToPlay == 3) {
-					playThisTone = 42;		// Rise up high plus one tone
+					playThisTone = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ROW_UP_4;		// Rise up high plus one tone
 				}
 
 				PersistentLocalScript.Instance.PlayOneShotSound (playThisTone, riseJinglePitch);

@@ -200,23 +200,23 @@ public class ElectricArcScript : MonoBehaviour
                 // change to green, so each pair of nodes makes one sound per stage.
                 if ((prevImageNum != -1) && (LevelSpecifics.isArcItemBtmNode(levelNum, indexInMap)) && (prevImageNum != frameNum) && (frameNum != (int)ELECTRIC_FRAMES.BTM_GREEN))
                 {
-                    int randomNumber = 3;
-                    float randomPitch = 1f;
+                    int soundNumber = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ARC_WARN;
+                    float soundPitch = 1f;
                     if (frameNum == (int)ELECTRIC_FRAMES.BTM_RED_ON)
                     {
-                        randomNumber = 2;
+                        soundNumber = (int)PersistentLocalScript.SOUND_FX_ONESHOT.ARC_ON;
                     }
 
                   if (frameNum == (int)ELECTRIC_FRAMES.BTM_RED)
                   {
-                    randomPitch = 1.5f;
+                    soundPitch = 1.5f;
                   }
 
                   // Sound plays only while the node is between 2 units below the view bottom and
                   // the view top.
                   if ((mapYp >= (CameraPlacement.Instance.getViewBottomEdge() - 2f + CameraPlacement.Instance.getCameraYPos())) && (mapYp <= (CameraPlacement.Instance.getViewTopEdge() + CameraPlacement.Instance.getCameraYPos())) && (Frame.Instance.shouldMovingObjectSoundsPlay()))
                     {
-                        PersistentLocalScript.Instance.PlayOneShotSound(randomNumber, randomPitch);
+                        PersistentLocalScript.Instance.PlayOneShotSound(soundNumber, soundPitch);
                     }
 
                 }
